@@ -359,8 +359,8 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
                     if (projects == null || projects.Count == 0)
                         return null;
 
-                    // Index 0 passed to Projects.Item.
-                    return projects.Item(0);
+                    // Projects.Item is 1-based in EnvDTE: the first project.
+                    return projects.Item(1);
                 }
             }
             return activeSolutionProjects.GetValue(0) as EnvDTE.Project;

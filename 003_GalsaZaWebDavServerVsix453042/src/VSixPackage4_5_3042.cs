@@ -313,8 +313,8 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
                     var projs = dte.Solution.Projects;
                     if (projs == null || projs.Count == 0)
                         return null;
-                    // Projects.Item is 1-based in EnvDTE, so index 0 may throw here.
-                    return projs.Item(0);
+                    // Projects.Item is 1-based in EnvDTE: the first project.
+                    return projs.Item(1);
                 }
             }
             return projects.GetValue(0) as Project;

@@ -346,9 +346,8 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
                     Projects l = dte.Solution.Projects;
                     if (l == null || l.Count == 0)
                         return null;
-                    // Projects.Item is indexed from 1 in EnvDTE, so index 0 may throw;
-                    // MenuItemCallback catches this, but BeforeQueryStatus does not.
-                    return l.Item(0);
+                    // Projects.Item is indexed from 1 in EnvDTE: the first project.
+                    return l.Item(1);
                 }
             }
             return activeSolutionProjects.GetValue(0) as Project; 

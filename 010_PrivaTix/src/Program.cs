@@ -11,9 +11,9 @@ namespace PrivaTix
     static class Program
     {
         /// <summary>
-        /// The parent of the System folder is the Windows directory.
+        /// The Windows directory; empty where there is none, as under Mono.
         /// </summary>
-        static readonly string windir = Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.System));
+        static readonly string windir = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
         static readonly string gacDir = Path.Combine(windir, "Microsoft.NET\\assembly\\GAC_MSIL");
         private static Form mainForm;
 

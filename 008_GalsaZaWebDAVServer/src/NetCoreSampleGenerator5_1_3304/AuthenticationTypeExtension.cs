@@ -1,4 +1,5 @@
 using GalsaZa.WebDAV.Server;
+using GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321;
 
 namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3304
 {

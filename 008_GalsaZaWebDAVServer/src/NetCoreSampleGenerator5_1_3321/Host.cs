@@ -97,12 +97,12 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         }
 
         /// <summary>
-        /// Templates run in the current AppDomain, which is what lets the generated Params field
-        /// read CallContext data set by TemplateProcessor.
+        /// No domain of its own: the engine then runs templates in the current AppDomain, which is
+        /// what lets the generated Params field read CallContext data set by TemplateProcessor.
         /// </summary>
         public System.AppDomain ProvideTemplatingAppDomain(string content)
         {
-            return System.AppDomain.CurrentDomain;
+            return null;
         }
 
         public CompilerErrorCollection Errors { get; set; }
@@ -149,7 +149,8 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                 return new[]
                 {
                     typeof(System.Uri).Assembly.Location,
-                    typeof(Host).Assembly.Location
+                    typeof(Host).Assembly.Location,
+                    typeof(Engine).Assembly.Location
                 };
             }
         }

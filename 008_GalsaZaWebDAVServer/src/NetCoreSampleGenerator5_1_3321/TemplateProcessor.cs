@@ -83,7 +83,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                 if (Path.GetExtension(file) == ".sql")
                 {
                     // SQL scripts are copied unchanged, keeping their relative path.
-                    string dstFileName = Path.Combine(processingParams.OutputDir, file.Substring(modelPath.Length).Trim('\\'));
+                    string dstFileName = Path.Combine(processingParams.OutputDir, file.Substring(modelPath.Length).Trim('\\', '/'));
                     Directory.CreateDirectory(Path.GetDirectoryName(dstFileName));
                     File.Copy(file, dstFileName);
                     continue;
@@ -204,7 +204,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                 //Store generated file.
                 if (output.Trim().Length > 0)
                 {
-                    string relativeFileName = file.Substring(modelPath.Length).Trim('\\');
+                    string relativeFileName = file.Substring(modelPath.Length).Trim('\\', '/');
                     string fileName = Path.Combine(processingParams.OutputDir, relativeFileName);
                     Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                     File.WriteAllText(fileName, output);

@@ -1,0 +1,9 @@
+namespace WebDAVServer.SqlStorage.Authentication
+{
+    /// <summary>A user that may log in to the WebDAV server.</summary>
+    public class DavUser
+    {
+        public string Name { get; set; }
+        public string Password { get; set; }
+    }
+}
