@@ -6,15 +6,8 @@ using Xunit;
 
 namespace GalsaZa.WebDAV.Server.Tests
 {
-    public class NetCoreSampleGeneratorTests : IDisposable
+    public class NetCoreSampleGeneratorTests : OutputFolderTest
     {
-        readonly string output = TestLayout.NewFolder();
-
-        public void Dispose()
-        {
-            Directory.Delete(output, true);
-        }
-
         ProcessingParams Params(StorageType storage, AuthenticationType auth)
         {
             return new ProcessingParams
@@ -25,11 +18,6 @@ namespace GalsaZa.WebDAV.Server.Tests
                 Storage = storage,
                 AuthenticationType = auth,
             };
-        }
-
-        string Read(params string[] path)
-        {
-            return File.ReadAllText(Path.Combine(output, Path.Combine(path)));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace GalsaZa.WebDAV.Server.Tests
@@ -12,6 +13,23 @@ namespace GalsaZa.WebDAV.Server.Tests
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(path);
             return path;
+        }
+    }
+
+    /// <summary>A test that generates into a folder of its own, removed afterwards.</summary>
+    public abstract class OutputFolderTest : IDisposable
+    {
+        protected readonly string output = TestLayout.NewFolder();
+
+        public void Dispose()
+        {
+            if (Directory.Exists(output))
+                Directory.Delete(output, true);
+        }
+
+        protected string Read(params string[] path)
+        {
+            return File.ReadAllText(Path.Combine(output, Path.Combine(path)));
         }
     }
 }

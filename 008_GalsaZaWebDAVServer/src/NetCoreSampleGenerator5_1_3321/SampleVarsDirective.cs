@@ -28,8 +28,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
 
         /// <summary>
         /// Each directive appends one private field "Params" whose initializer reads the
-        /// ProcessingParams stored under "Params" in CallContext; it is null unless ProcessTemplate
-        /// set it.
+        /// ProcessingParams stored under "Params" in CallContext by ProcessTemplate.
         /// </summary>
         public override void ProcessDirective(string directiveName, IDictionary<string, string> arguments)
         {
@@ -37,9 +36,9 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
             CodeTypeReferenceExpression callContext = new CodeTypeReferenceExpression(typeof(CallContext));
             CodeMethodInvokeExpression logicalGetData = new CodeMethodInvokeExpression(callContext, "LogicalGetData", new CodePrimitiveExpression("Params"));
             model.Name = "Params";
-            model.Type = new CodeTypeReference(typeof(ProcessingParams));
+            model.Type = new CodeTypeReference(ParamsType);
             model.Attributes = MemberAttributes.Private;
-            model.InitExpression = new CodeCastExpression(typeof(ProcessingParams), logicalGetData);
+            model.InitExpression = new CodeCastExpression(ParamsType, logicalGetData);
 
             CodeGeneratorOptions options = new CodeGeneratorOptions();
             options.BlankLinesBetweenMembers = true;
@@ -85,7 +84,16 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
 
         public override string[] GetImportsForProcessingRun()
         {
-            return new string[] { "GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321" };
+            return new string[] { ParamsType.Namespace };
+        }
+
+        /// <summary>
+        /// The type of the ProcessingParams that the running TemplateProcessor stored, so the
+        /// generators of both versions share this directive.
+        /// </summary>
+        private static Type ParamsType
+        {
+            get { return CallContext.LogicalGetData("Params").GetType(); }
         }
     }
 }

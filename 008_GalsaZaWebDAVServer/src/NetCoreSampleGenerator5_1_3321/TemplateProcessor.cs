@@ -36,13 +36,13 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         /// <summary>
         /// Folders present in the OutputDir before the generation.
         /// </summary>
-        List<string> directoriesBefore = new List<string>();
+        protected List<string> directoriesBefore = new List<string>();
 
         /// <summary>
         /// Logs the message.
         /// </summary> 
         /// <param name="message">Message to log.</param>
-        private void logMessage(string message)
+        protected void logMessage(string message)
         {
             if (OnMessage != null)
             {
@@ -58,12 +58,12 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         private bool processTemplateInternal(ProcessingParams processingParams)
         {
             //Remember all folders to be able to know what was created by the Process.
-            RememberFoldersTree(processingParams);
+            RememberFoldersTree(processingParams.OutputDir);
 
             // Only the model subfolder for the selected storage is processed; its folder name is
             // also the namespace replaced below.
-            string modelPath = processingParams.SampleModelPath + "\\" +
-                    (processingParams.Storage == StorageType.Ntfs ? "WebDAVServer.FileSystemStorage": "WebDAVServer.SqlStorage");
+            string modelName = processingParams.Storage == StorageType.Ntfs ? "WebDAVServer.FileSystemStorage": "WebDAVServer.SqlStorage";
+            string modelPath = processingParams.SampleModelPath + "\\" + modelName;
 
             string[] extensions = new[] { ".cs", ".resx", ".config", ".csproj", ".html", ".sql", ".aspx", ".bat", ".manifest", ".asax", ".mobileconfig", ".json" };
 
@@ -107,71 +107,10 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                 }
 
                 //Processing template.
-                Host host = new Host();
-                Engine engine = new Engine();
-
-                host.TemplateFile = file;
-                string templateText = File.ReadAllText(host.TemplateFile);
-                // Disable template code: we need to put T4 code into sample model project source to let VS to correctly highlight the T4 code,
-                // and we need to disable this code during compilation of sample model project, than enable the code on sample generation.
-                templateText = templateText.Replace("&lt;#", "<#");
-                // Each file gets a new Host and Engine so error state and template file path stay
-                // per file.
-                string output = engine.ProcessTemplate(templateText, host);
-                //When template file ends with a new line - the processing succeeds and templateOut will be empty. Visual Studio handles this well, but we cannot process in the same way.
-                if (string.IsNullOrEmpty(output))
+                string output = TransformTemplate(file, modelName, processingParams.Namespace, processingParams.RemoveExampleComments);
+                if (output == null)
                 {
                     continue;
-                }
-
-                logMessage("Processing " + file);
-                //Remove lines starting with //!
-                // matches: "\n   //!  something\n", "//! something"  without \n before//!  
-                // does not matches: "something //!  something" 
-                output = System.Text.RegularExpressions.Regex.Replace(output, @"\r?\n?(\s*//!)+", m => m.Value.Contains("\n") ? "\r\n" : "", System.Text.RegularExpressions.RegexOptions.Singleline);
-
-                //Remove sections
-                //Matches multiline sections that start and end with comment
-                //Does not match single line code parts that start and end with comment */ and /*
-                string cssCommentStart = @"/\*!"; // /*!
-                string cssCommentEnd = @"!\*/"; // !*/
-                output = System.Text.RegularExpressions.Regex.Replace(output, $@"\r?\n?\s*{cssCommentStart}.*?{cssCommentEnd}", "", System.Text.RegularExpressions.RegexOptions.Singleline);
-                //Remove ASP.NET comments
-                string htmlCommentStart = @"<!--!"; // <!--!
-                string htmlCommentEnd = @"!-->*"; // !-->
-                // The trailing >* also accepts "!--" without a closing bracket, and several
-                // brackets.
-                output = System.Text.RegularExpressions.Regex.Replace(output, $@"\r?\n?\s*{htmlCommentStart}.*?{htmlCommentEnd}", "", System.Text.RegularExpressions.RegexOptions.Singleline);
-
-                if (processingParams.Storage == StorageType.Ntfs)
-                {
-                    // Runs after T4 processing, so namespaces produced by templates are renamed as
-                    // well.
-                    output = output.Replace("WebDAVServer.FileSystemStorage", processingParams.Namespace);
-                }
-                else
-                {
-                    output = output.Replace("WebDAVServer.SqlStorage", processingParams.Namespace);
-                }
-                //Remove comments that start with //$ 
-                if (processingParams.RemoveExampleComments)
-                {
-                    // Splits on CRLF only; in LF-only output the whole text is one line, so a
-                    // single //$ would remove everything.
-                    var lineCollection = new List<string>(output.Split(new[] { "\r\n" }, StringSplitOptions.None));
-                    lineCollection.RemoveAll(s => s.Contains(@"//$"));
-                    output = string.Join("\r\n", lineCollection.ToArray());
-                }
-
-                // Checked after transforms but before writing, so a failing template leaves no
-                // output file for this model file.
-                if (host.Errors.HasErrors)
-                {
-                    StringBuilder errors = new StringBuilder();
-                    foreach (System.CodeDom.Compiler.CompilerError er in host.Errors)
-                        errors.AppendLine(er.ToString());
-                    logMessage(string.Format("Errors occurred during processing of template {0}\n {1}", file, errors));
-                    throw new Exception("Template generation failed");
                 }
 
 
@@ -204,14 +143,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                 //Store generated file.
                 if (output.Trim().Length > 0)
                 {
-                    string relativeFileName = file.Substring(modelPath.Length).Trim('\\', '/');
-                    string fileName = Path.Combine(processingParams.OutputDir, relativeFileName);
-                    Directory.CreateDirectory(Path.GetDirectoryName(fileName));
-                    File.WriteAllText(fileName, output);
-                    // Add throws on a duplicate relative name; recording here is what lets
-                    // RollBack delete the file.
-                    FilesGenerated.Add(relativeFileName, fileName);
-                    logMessage("Generated file " + fileName);
+                    StoreGenerated(file.Substring(modelPath.Length).Trim('\\', '/'), processingParams.OutputDir, output);
                 }
             }
 
@@ -239,16 +171,100 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         }
 
         /// <summary>
+        /// Runs one model file through T4 with Params injected, enables and removes the marked
+        /// comments and renames the model namespace. Returns null when T4 gives no output.
+        /// </summary>
+        protected string TransformTemplate(string file, string modelNamespace, string projectNamespace, bool removeExampleComments)
+        {
+            Host host = new Host();
+            Engine engine = new Engine();
+
+            host.TemplateFile = file;
+            string templateText = File.ReadAllText(host.TemplateFile);
+            // Disable template code: we need to put T4 code into sample model project source to let VS to correctly highlight the T4 code,
+            // and we need to disable this code during compilation of sample model project, than enable the code on sample generation.
+            templateText = templateText.Replace("&lt;#", "<#");
+            // Each file gets a new Host and Engine so error state and template file path stay
+            // per file.
+            string output = engine.ProcessTemplate(templateText, host) ?? string.Empty;
+            //When template file ends with a new line - the processing succeeds and templateOut will be empty. Visual Studio handles this well, but we cannot process in the same way.
+            // An engine that gives no output on errors goes on to the error check below.
+            if (output.Length == 0 && !host.Errors.HasErrors)
+            {
+                return null;
+            }
+
+            logMessage("Processing " + file);
+            //Remove lines starting with //!
+            // matches: "\n   //!  something\n", "//! something"  without \n before//!  
+            // does not matches: "something //!  something" 
+            output = System.Text.RegularExpressions.Regex.Replace(output, @"\r?\n?(\s*//!)+", m => m.Value.Contains("\n") ? "\r\n" : "", System.Text.RegularExpressions.RegexOptions.Singleline);
+
+            //Remove sections
+            //Matches multiline sections that start and end with comment
+            //Does not match single line code parts that start and end with comment */ and /*
+            string cssCommentStart = @"/\*!"; // /*!
+            string cssCommentEnd = @"!\*/"; // !*/
+            output = System.Text.RegularExpressions.Regex.Replace(output, $@"\r?\n?\s*{cssCommentStart}.*?{cssCommentEnd}", "", System.Text.RegularExpressions.RegexOptions.Singleline);
+            //Remove ASP.NET comments
+            string htmlCommentStart = @"<!--!"; // <!--!
+            string htmlCommentEnd = @"!-->*"; // !-->
+            // The trailing >* also accepts "!--" without a closing bracket, and several
+            // brackets.
+            output = System.Text.RegularExpressions.Regex.Replace(output, $@"\r?\n?\s*{htmlCommentStart}.*?{htmlCommentEnd}", "", System.Text.RegularExpressions.RegexOptions.Singleline);
+
+            // Runs after T4 processing, so namespaces produced by templates are renamed as
+            // well.
+            output = output.Replace(modelNamespace, projectNamespace);
+            //Remove comments that start with //$ 
+            if (removeExampleComments)
+            {
+                // Splits on CRLF only; in LF-only output the whole text is one line, so a
+                // single //$ would remove everything.
+                var lineCollection = new List<string>(output.Split(new[] { "\r\n" }, StringSplitOptions.None));
+                lineCollection.RemoveAll(s => s.Contains(@"//$"));
+                output = string.Join("\r\n", lineCollection.ToArray());
+            }
+
+            // Checked after transforms but before writing, so a failing template leaves no
+            // output file for this model file.
+            if (host.Errors.HasErrors)
+            {
+                StringBuilder errors = new StringBuilder();
+                foreach (System.CodeDom.Compiler.CompilerError er in host.Errors)
+                    errors.AppendLine(er.ToString());
+                logMessage(string.Format("Errors occurred during processing of template {0}\n {1}", file, errors));
+                throw new Exception("Template generation failed");
+            }
+
+            return output;
+        }
+
+        /// <summary>
+        /// Writes a generated file under the output folder and records it for RollBack.
+        /// </summary>
+        protected void StoreGenerated(string relativeFileName, string outputDir, string output)
+        {
+            string fileName = Path.Combine(outputDir, relativeFileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+            File.WriteAllText(fileName, output);
+            // Add throws on a duplicate relative name; recording here is what lets
+            // RollBack delete the file.
+            FilesGenerated.Add(relativeFileName, fileName);
+            logMessage("Generated file " + fileName);
+        }
+
+        /// <summary>
         /// Only top-level subfolders of OutputDir are recorded; deeper folders that already existed
         /// are not.
         /// </summary>
-        private void RememberFoldersTree(ProcessingParams processingParams)
+        protected void RememberFoldersTree(string outputDir)
         {
-            if (!Directory.Exists(processingParams.OutputDir))
+            if (!Directory.Exists(outputDir))
             {
                 return;
             }
-            directoriesBefore.AddRange(Directory.GetDirectories(processingParams.OutputDir));
+            directoriesBefore.AddRange(Directory.GetDirectories(outputDir));
         }
 
         /// <summary>
@@ -258,6 +274,14 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         /// <returns>Returns True on success, throws exception on failure (file access error or processing error).</returns>
         public bool ProcessTemplate(ProcessingParams processingParams)
         {
+            return ProcessWithParams(processingParams, () => processTemplateInternal(processingParams));
+        }
+
+        /// <summary>
+        /// Runs the processing with the templates' Params set to processingParams.
+        /// </summary>
+        protected bool ProcessWithParams(object processingParams, Func<bool> processTemplateInternal)
+        {
             logMessage("Start");
 
             // Must be set before processing because the generated Params field reads it during
@@ -265,7 +289,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
             CallContext.LogicalSetData("Params", processingParams);
             try
             {
-                bool res = processTemplateInternal(processingParams);
+                bool res = processTemplateInternal();
                 logMessage("Done");
                 return res;
             }
@@ -307,7 +331,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
             return port;
         }
 
-        private static void copyDirectory(DirectoryInfo source, DirectoryInfo target)
+        protected static void copyDirectory(DirectoryInfo source, DirectoryInfo target)
         {
             foreach (DirectoryInfo dir in source.GetDirectories())
             {

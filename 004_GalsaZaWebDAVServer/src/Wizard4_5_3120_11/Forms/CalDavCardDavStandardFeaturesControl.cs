@@ -80,7 +80,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 
             // Database storage forces DeltaV off, so a DeltaV value saved earlier cannot carry
             // over.
-            if (pParams.Storage == StorageType.Database)
+            if (pParams.Storage == StorageType.MsSql)
             {
                 ckBoxDeltav.Checked = false;
                 ckBoxDeltav.Enabled = false;

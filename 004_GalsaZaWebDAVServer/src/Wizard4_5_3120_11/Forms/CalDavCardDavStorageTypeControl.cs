@@ -80,11 +80,11 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                 {
 					return false;
 				}
-				pParams.Storage = StorageType.Ntfs;
+				pParams.Storage = StorageType.FileSystem;
 			}	
 			else if (rbStoreInDataBase.Checked) 
 			{
-				pParams.Storage = StorageType.SqlServer;
+				pParams.Storage = StorageType.MsSql;
 			}	
 			else if (rbLeaveBlank.Checked) 
 			{
@@ -93,7 +93,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 
 			// A failed local SQL connection does not block the page; it only turns off storage
 			// generation after telling the user.
-			if (pParams.Storage == StorageType.SqlServer && !checkSqlExpressInstalled())
+			if (pParams.Storage == StorageType.MsSql && !checkSqlExpressInstalled())
 			{
 				MessageBox.Show("The wizard could not detect SQL Express instance installed.\nYou will need to run DB.sql manually and specify connection string in web.config");
 				pParams.GenerateStorage = false;

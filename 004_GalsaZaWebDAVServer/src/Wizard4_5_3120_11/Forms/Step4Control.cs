@@ -99,7 +99,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
             if (rbBasic.Checked)           pParams.AuthenticationType = AuthenticationType.Basic;
             else if(rbAnonymous.Checked)   pParams.AuthenticationType = AuthenticationType.Anonymous;
             else if (rbDigest.Checked)     { pParams.AuthenticationType = AuthenticationType.Digest; fixMembershipProviderParameters(); }
-            else if (rbWindows.Checked)    pParams.AuthenticationType = AuthenticationType.NTLM;
+            else if (rbWindows.Checked)    pParams.AuthenticationType = AuthenticationType.Windows;
             else                           { System.Windows.Forms.MessageBox.Show("Please choose an authentication type.");  return false; }
 
             return true;

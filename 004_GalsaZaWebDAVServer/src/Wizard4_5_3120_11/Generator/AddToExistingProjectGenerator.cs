@@ -511,7 +511,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
 
                             MergeIdentityConfigFile();
                         }
-                        if ((Params.AuthenticationType & AuthenticationType.MSOffice) != 0)
+                        if ((Params.AuthenticationType & AuthenticationType.MsOfba) != 0)
                         {
                             AddAuthCodeToStartupAuthFile(StartupAuthFilePath, "MSOFBAuthentication", RS.MsofbaCodePattern);
                         }

@@ -39,7 +39,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
             this.dte = dte;
 
             if (isListener)
-                Params.Hosting = HostingEnvironment.Standalone;
+                Params.Hosting = HostingEnvironment.Listener;
 
             Params.ProjectName = projectName;
             Params.OutputDir = projectPath;
@@ -154,7 +154,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
             ConvertProjectTo2012(projectFile, Params);
 
             //2)disable project.vshost.exe (by default it's enabled in 2013) if 2013 and standalone
-            if (Params.IsVisualStudio2013 && Params.Hosting == HostingEnvironment.Standalone)
+            if (Params.IsVisualStudio2013 && Params.Hosting == HostingEnvironment.Listener)
                 DisableVSHostingProcess(projectFile);
 
             if (dte != null)
