@@ -279,7 +279,7 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
                 }
                 // Every type in the wizard assembly whose name starts with the wizard namespace
                 // and ends in "Connect" is run, so one click may run more than one wizard.
-                Assembly currentAssembly = Assembly.LoadFrom(currentAssemblyPath);
+                Assembly currentAssembly = Assembly.LoadFrom(currentAssemblyPath.Replace('\\', Path.DirectorySeparatorChar));
                 Type[] types = currentAssembly.GetTypes();
                 foreach (Type t in types)
                 {

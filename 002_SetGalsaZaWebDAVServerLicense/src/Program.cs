@@ -79,7 +79,7 @@ namespace SetGalsaZaWebDAVServerLicense
         {
             // Kept in its own method so the JIT resolves the wizard assembly only when this runs,
             // after the AssemblyResolve handler is attached in Main.
-            GalsaZa.WebDAV.Server.Wizard4_5_3120_10.WebDavWizard.RegistrationRun();
+            GalsaZa.WebDAV.Server.Wizard4_5_3120_11.WebDavWizard.RegistrationRun();
         }
     }
 }

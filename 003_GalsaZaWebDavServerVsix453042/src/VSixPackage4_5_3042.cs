@@ -248,7 +248,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
                     return;
                 }
 
-                Assembly wizardAssembly = Assembly.LoadFrom(VsWizardPath);
+                Assembly wizardAssembly = Assembly.LoadFrom(VsWizardPath.Replace('\\', Path.DirectorySeparatorChar));
                 Type[] assemblyTypes = wizardAssembly.GetTypes();
                 //now call the right method
                 foreach (Type t in assemblyTypes)

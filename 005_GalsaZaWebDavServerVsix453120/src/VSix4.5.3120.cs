@@ -287,7 +287,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
                     return;
                 }
                 // LoadFrom locks the DLL for the rest of the Visual Studio session.
-                Assembly wizardAssembly = Assembly.LoadFrom(webDavWizardDllPath);
+                Assembly wizardAssembly = Assembly.LoadFrom(webDavWizardDllPath.Replace('\\', Path.DirectorySeparatorChar));
                 Type[] tt = wizardAssembly.GetTypes();
                 foreach (Type t in tt)
                 {

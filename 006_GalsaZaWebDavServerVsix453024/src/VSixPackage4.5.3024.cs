@@ -274,7 +274,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
                 }
 
                 // Load .dll from file
-                Assembly nAssembly = Assembly.LoadFrom(path);
+                Assembly nAssembly = Assembly.LoadFrom(path.Replace('\\', Path.DirectorySeparatorChar));
                 Type[] types = nAssembly.GetTypes();
 
                 foreach (Type t in types)

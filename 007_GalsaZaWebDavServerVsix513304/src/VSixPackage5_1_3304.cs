@@ -290,7 +290,7 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
 
                 // LoadFrom loads the wizard into the Visual Studio process; its types then run
                 // with full host access.
-                Assembly WizardAssebmly = Assembly.LoadFrom(WizardFilePath);
+                Assembly WizardAssebmly = Assembly.LoadFrom(WizardFilePath.Replace('\\', Path.DirectorySeparatorChar));
 
                 // find connect type
                 Type[] types = WizardAssebmly.GetTypes();

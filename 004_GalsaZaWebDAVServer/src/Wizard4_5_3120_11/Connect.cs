@@ -251,7 +251,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
                     // Any name that does not contain the WebDAV id, including a VSIX call with the
                     // CalDAV id, opens the CalDAV/CardDAV wizard.
                     WizardForm wizardForm = new WizardForm(cmdName.IndexOf(addWebDAVServerCommandId) != -1 ?
-                            WizardType.WebDav : WizardType.CalDavCardDav);
+                            WizardType.WebDAVServer : WizardType.CalDAVCardDAVServer);
                     wizardForm.ProjectFile = project.GetFullPath();
                     wizardForm.Generator = new AddToExistingProjectGenerator(project, license);
                     wizardForm.Project = project;

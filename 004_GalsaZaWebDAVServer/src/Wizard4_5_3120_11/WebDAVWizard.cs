@@ -19,7 +19,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
         /// Runs the wizard that creates a new WebDAV or CalDAV/CardDAV server project.
         /// </summary>
         [ComVisible(true)]
-        public void Execute(object Application, int hwndOwner, ref object[] ContextParams, ref object[] CustomParams, ref wizardResult retval)
+        public void Execute(object Application, IntPtr hwndOwner, ref object[] ContextParams, ref object[] CustomParams, ref wizardResult retval)
         {
             try
             {
@@ -44,7 +44,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
                     return;
                 }
 
-                WizardForm wizardForm = new WizardForm(caldav ? WizardType.CalDavCardDav : WizardType.WebDav);
+                WizardForm wizardForm = new WizardForm(caldav ? WizardType.CalDAVCardDAVServer : WizardType.WebDAVServer);
                 // ContextParams positions used here: 1 is the project name, 2 is the directory, 5
                 // is the solution name and 7 is the framework version.
                 String projectName = ContextParams[1].ToString();

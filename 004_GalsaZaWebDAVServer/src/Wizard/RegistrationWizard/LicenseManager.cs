@@ -26,7 +26,7 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
                 if (serverVersion == null)
                 {
                     //Get DLL version
-                    serverVersion = Assembly.LoadFrom(Generator.Config.PathToGalsaZaWebDavDll).GetName().Version.ToString().TrimEnd('0').TrimEnd('.');
+                    serverVersion = Assembly.LoadFrom(Wizard4_5_3120_11.Generator.Config.PathToGalsaZaWebDavDll).GetName().Version.ToString().TrimEnd('0').TrimEnd('.');
                 }
                 return serverVersion;
             }

@@ -41,28 +41,7 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
 
                 try
                 {
-                    // The config is looked up beside the calling assembly's file, so the endpoint
-                    // settings come from the wizard's own .config rather than the host process's.
-                    string codeBase = new Uri(System.Reflection.Assembly.GetCallingAssembly().CodeBase).LocalPath;
-                    string txtConfigFile = Path.GetDirectoryName(codeBase);
-                    txtConfigFile = Path.Combine(txtConfigFile, "GalsaZa.WebDAV.Server.Wizard.dll.config");
-                    if (!File.Exists(txtConfigFile))
-                        throw new Exception("File not found: " + txtConfigFile);
-                    ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();
-                    fileMap.ExeConfigFilename = txtConfigFile;
-                    // Opening a mapped configuration keeps this file separate from the host
-                    // application's configuration.
-                    Configuration config = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
-
-                    // The channel factory reads the "WSHttpBinding_IReg" endpoint from that mapped
-                    // file; the name must match an endpoint entry there.
-                    using (ConfigurationChannelFactory<IReg> factory = new ConfigurationChannelFactory<IReg>("WSHttpBinding_IReg", config, null))
-                    {
-                        IReg reg = factory.CreateChannel();
-                        // Trimmed values are sent, matching the emptiness checks above.
-                        reg.GetEvaluationLicense(this.tbEMail.Text.Trim(), this.tbFirstName.Text.Trim(), this.tbLastName.Text.Trim());
-                    }
-
+                    RequestTrialLicense();
                 }
                 catch (Exception ex)
                 {
@@ -77,6 +56,35 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
             // Only after a successful request does the wizard go to Step2; an existing licence
             // skips straight to Step3.
             this.State= this.rbNewLic.Checked ? GalsaZa.WebDAV.Server.Wizard.RegistrationWizard.State.Step2 : GalsaZa.WebDAV.Server.Wizard.RegistrationWizard.State.Step3;
+        }
+
+        /// <summary>
+        /// Sends the trial licence request. Kept in its own method so that a missing type is
+        /// reported by the caller's catch.
+        /// </summary>
+        private void RequestTrialLicense()
+        {
+            // The config is looked up beside the calling assembly's file, so the endpoint
+            // settings come from the wizard's own .config rather than the host process's.
+            string codeBase = new Uri(System.Reflection.Assembly.GetCallingAssembly().CodeBase).LocalPath;
+            string txtConfigFile = Path.GetDirectoryName(codeBase);
+            txtConfigFile = Path.Combine(txtConfigFile, "GalsaZa.WebDAV.Server.Wizard.dll.config");
+            if (!File.Exists(txtConfigFile))
+                throw new Exception("File not found: " + txtConfigFile);
+            ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();
+            fileMap.ExeConfigFilename = txtConfigFile;
+            // Opening a mapped configuration keeps this file separate from the host
+            // application's configuration.
+            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
+
+            // The channel factory reads the "WSHttpBinding_IReg" endpoint from that mapped
+            // file; the name must match an endpoint entry there.
+            using (ConfigurationChannelFactory<IReg> factory = new ConfigurationChannelFactory<IReg>("WSHttpBinding_IReg", config, null))
+            {
+                IReg reg = factory.CreateChannel();
+                // Trimmed values are sent, matching the emptiness checks above.
+                reg.GetEvaluationLicense(this.tbEMail.Text.Trim(), this.tbFirstName.Text.Trim(), this.tbLastName.Text.Trim());
+            }
         }
 
         /// <summary>

@@ -27,6 +27,10 @@ namespace GalsaZa.WebDAV.Server.Wizard.WebRef {
         public void GetEvaluationLicense(string eMail, string firstName, string lastName) {
             base.Channel.GetEvaluationLicense(eMail, firstName, lastName);
         }
+        
+        public System.Threading.Tasks.Task GetEvaluationLicenseAsync(string eMail, string firstName, string lastName) {
+            return base.Channel.GetEvaluationLicenseAsync(eMail, firstName, lastName);
+        }
     }
 }
 #pragma warning restore 1591

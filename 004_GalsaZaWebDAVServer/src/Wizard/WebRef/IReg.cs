@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.WebRef {
+namespace GalsaZa.WebDAV.Server.Wizard.WebRef {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
