@@ -89,12 +89,18 @@ namespace GalsaZa.WebDAV.Server.Tests
             return parent.Controls.Find(name, true).First(c => c.Visible);
         }
 
-        /// <summary>Types into the named fields (name, text pairs) and clicks the named button of a form of type T.</summary>
+        /// <summary>Types into the named fields (name, text pairs) and clicks the named button of a form of type T, once the button is enabled.</summary>
         public static Step Click<T>(string button, params string[] fields) where T : Form
+        {
+            return ClickWhen<T>(form => true, button, fields);
+        }
+
+        /// <summary>As Click, once the form is ready.</summary>
+        public static Step ClickWhen<T>(Func<T, bool> ready, string button, params string[] fields) where T : Form
         {
             return top =>
             {
-                if (!(top is T))
+                if (!(top is T) || !ready((T)top) || !Find(top, button).Enabled)
                     return false;
                 // Posted, so that a modal window the click opens runs its loop outside this step.
                 top.BeginInvoke(new Action(() =>

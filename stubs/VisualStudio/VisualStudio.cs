@@ -53,6 +53,7 @@ namespace VisualStudioHost
                 "ActiveSolutionProjects", new object[0],
                 "SuppressUI", false,
                 "Solution", NewSolution(projects),
+                "OpenedFiles", new List<string>(),
                 "QueryService", Fake.Call(args =>
                 {
                     Guid service = (Guid)args[0];
@@ -64,6 +65,7 @@ namespace VisualStudioHost
                     args[2] = Marshal.GetIUnknownForObject(found);
                     return 0;
                 }));
+            Fake.MembersOf(dte.Solution)["DTE"] = dte;
             return dte;
         }
 
@@ -73,11 +75,22 @@ namespace VisualStudioHost
                 "Count", Fake.Call(args => projects.Count),
                 "Item", Fake.Call(args => projects[Convert.ToInt32(args[0]) - 1]),
                 "GetEnumerator", Fake.Enumerate(projects));
-            return Fake.Of<Solution>(
+            Solution solution = null;
+            solution = Fake.Of<Solution>(
                 "Projects", solutionProjects,
                 "FullName", "",
                 "SolutionBuild", Fake.Of<SolutionBuild>("StartupProjects", null),
-                "ProjectList", projects);
+                "ProjectList", projects,
+                "Create", Fake.Call(args => Fake.MembersOf(solution)["FullName"] = Path.Combine((string)args[0], (string)args[1])),
+                "SaveAs", Fake.Call(args => Fake.MembersOf(solution)["FullName"] = args[0]),
+                "AddFromFile", Fake.Call(args =>
+                {
+                    string projectFile = (string)args[0];
+                    string typeGuids = File.ReadAllLines(projectFile).Where(l => l.Contains("<ProjectTypeGuids>"))
+                        .Select(l => l.Trim().Replace("<ProjectTypeGuids>", "").Replace("</ProjectTypeGuids>", "")).FirstOrDefault();
+                    return AddProject((IHostDte)Fake.MembersOf(solution)["DTE"], projectFile, new string[0], typeGuids ?? CSharpProject);
+                }));
+            return solution;
         }
 
         /// <summary>Adds a C# project, a web application unless other type GUIDs are given, and selects it.</summary>
@@ -109,10 +122,38 @@ namespace VisualStudioHost
                 "CodeModel", null,
                 "Object", Fake.Of<VSProject>("References", vsReferences),
                 "Properties", NewProperties(properties),
+                "ProjectItems", NewProjectItems(dte, Path.GetDirectoryName(projectFile)),
+                "SaveAs", Fake.Call(args => null),
                 "ProjectTypeGuids", typeGuids);
             ((List<Project>)Fake.MembersOf(dte.Solution)["ProjectList"]).Add(project);
             Fake.MembersOf(dte)["ActiveSolutionProjects"] = new object[] { project };
             return project;
+        }
+
+        /// <summary>The project's items: files of its folder by name; opening one records it in the DTE's OpenedFiles, adding records the path in Added.</summary>
+        static ProjectItems NewProjectItems(IHostDte dte, string folder)
+        {
+            var added = new List<string>();
+            return Fake.Of<ProjectItems>(
+                "Added", added,
+                "Item", Fake.Call(args =>
+                {
+                    string path = Path.Combine(folder, (string)args[0]);
+                    if (!File.Exists(path))
+                        throw new ArgumentException("No item " + args[0]);
+                    return Fake.Of<ProjectItem>(
+                        "Name", args[0],
+                        "Document", null,
+                        "FileCount", (short)1,
+                        "FileNames", Fake.Call(a => path),
+                        "Open", Fake.Call(a =>
+                        {
+                            ((List<string>)Fake.MembersOf(dte)["OpenedFiles"]).Add(path);
+                            return null;
+                        }));
+                }),
+                "AddFromDirectory", Fake.Call(args => { added.Add((string)args[0]); return null; }),
+                "AddFromFile", Fake.Call(args => { added.Add((string)args[0]); return null; }));
         }
 
         static Reference NewReference(string nameOrPath)

@@ -3,13 +3,14 @@ using System;
 namespace GalsaZa.WebDav.Server.SampleGenerator4_5_3120
 {
     /// <summary>
-    /// Where the generated server runs: in ASP.NET (a new web application, or None when it is added
-    /// to an existing project or web site), in its own process with HttpListener, or elsewhere.
+    /// Where the generated server runs: in ASP.NET (a new web application by default, or None when
+    /// it is added to an existing project or web site), in its own process with HttpListener, or
+    /// elsewhere.
     /// </summary>
     public enum HostingEnvironment
     {
-        None,
         IISApplicationHandler,
+        None,
         Listener,
         Custom
     }

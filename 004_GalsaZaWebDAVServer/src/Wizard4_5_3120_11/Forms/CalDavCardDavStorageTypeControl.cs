@@ -108,9 +108,9 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 		}
 
 		/// <summary>
-		/// Returns true only if a connection opens; only SqlException counts as "not installed",
-		/// other exceptions propagate. Visual Studio 11 and later check LocalDB instead of
-		/// SQLEXPRESS.
+		/// Returns true only if a connection opens; only SqlException, or LocalDB not supported on
+		/// this platform, counts as "not installed", other exceptions propagate. Visual Studio 11
+		/// and later check LocalDB instead of SQLEXPRESS.
 		/// </summary>
 		private bool checkSqlExpressInstalled()
 		{
@@ -127,7 +127,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 					myConn.Open();
 				}
 			}
-			catch (SqlException)
+			catch (Exception ex) when (ex is SqlException || ex is PlatformNotSupportedException)
 			{
 				return false;
 			}

@@ -1,0 +1,48 @@
+using System.IO;
+using System.Linq;
+using GalsaZa.WebDav.Server.SampleGenerator4_5_3120;
+using GalsaZa.WebDAV.Server.Wizard4_5_3120_11;
+using GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms;
+using GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator;
+using VisualStudioHost;
+using Xunit;
+
+namespace GalsaZa.WebDAV.Server.Tests
+{
+    /// <summary>
+    /// The new-project wizard behind the licence gate: what WebDavWizard.Execute builds once it has
+    /// a licence, run as a user clicks through it.
+    /// </summary>
+    public class NewProjectWizardTests : OutputFolderTest
+    {
+        [Fact]
+        public void WizardGeneratesAWebProjectAndAddsItToTheSolution()
+        {
+            IHostDte dte = VisualStudio.NewDte("12.0");
+            string projectDir = Path.Combine(output, "Sln", "WebDav1");
+            var form = new WizardForm(WizardType.WebDAVServer);
+            form.ProjectFile = Path.Combine(projectDir, "WebDav1.csproj");
+            form.Generator = new NewProjectGenerator(dte, "WebDav1", projectDir, "Sln", "4.5", "<License/>", false, false);
+            Connect.SetCorrectDotNetVersionBinFolder(form.Generator.Params);
+
+            var messages = Dialogs.Run(() => form.ShowDialog(),
+                Dialogs.Click<WizardForm>("rbStoreInDataBase"),
+                Dialogs.Click<WizardForm>("btnNext"),
+                Dialogs.Click<WizardForm>("btnNext"),
+                Dialogs.Click<WizardForm>("btnNext"),
+                Dialogs.Click<WizardForm>("btnNext"),
+                Dialogs.ClickWhen<WizardForm>(f => f.Controls.Find("btnCancel", true)[0].Text == "&Close", "btnCancel"));
+
+            Assert.True(EnvDTE.wizardResult.wizardResultSuccess == form.Result, string.Join(" | ", messages));
+            Assert.Equal(StorageType.MsSql, form.Generator.Params.Storage);
+            string project = File.ReadAllText(Path.Combine(projectDir, "WebDav1.csproj"));
+            Assert.Contains("<VSToolsPath Condition=", project);
+            Assert.Contains("Microsoft.WebApplication.targets\" Condition=\"false\" />", project);
+            Assert.Contains("<add key=\"License\" value=\"&lt;License/&gt;\" />", File.ReadAllText(Path.Combine(projectDir, "Web.config")));
+            Assert.Equal(Path.Combine(output, "Sln", "Sln.sln"), dte.Solution.FullName);
+            Assert.Equal(form.ProjectFile, dte.Solution.Projects.Item(1).FullName);
+            Assert.Equal(1, dte.Solution.Projects.Item(1).Properties.Item("WebApplication.DebugStartAction").Value);
+            Assert.Equal(Path.Combine(projectDir, "Web.config"), ((System.Collections.Generic.List<string>)Fake.MembersOf(dte)["OpenedFiles"]).Single());
+        }
+    }
+}
