@@ -52,6 +52,9 @@ namespace VisualStudioHost
                 "CommandBars", NewCommandBars(menuCaptions, "Project", "Web Project Folder"),
                 "ActiveSolutionProjects", new object[0],
                 "SuppressUI", false,
+                "Commands", NewCommands(),
+                "Windows", Fake.Of<Windows>("Item", Fake.Call(args => Fake.Of<Window>("Object",
+                    Fake.Of<UIHierarchy>("UIHierarchyItems", Fake.Of<UIHierarchyItems>("Count", 0))))),
                 "Solution", NewSolution(projects),
                 "OpenedFiles", new List<string>(),
                 "QueryService", Fake.Call(args =>
@@ -112,6 +115,9 @@ namespace VisualStudioHost
             {
                 { "FullPath", Path.GetDirectoryName(projectFile) + Path.DirectorySeparatorChar },
                 { "TargetFrameworkMoniker", ".NETFramework,Version=v4.5" },
+                { "WebApplication.BrowseURL", "http://localhost:8081" },
+                { "WebApplication.UseIIS", false },
+                { "WebApplication.DevelopmentServerCommandLine", "" },
             };
             Project project = Fake.Of<Project>(
                 "Kind", CSharpProject,
@@ -177,6 +183,46 @@ namespace VisualStudioHost
             }));
         }
 
+        /// <summary>An add-in as Visual Studio hands it to OnConnection.</summary>
+        public static AddIn NewAddIn(string progId)
+        {
+            return Fake.Of<AddIn>("ProgID", progId);
+        }
+
+        /// <summary>Named commands; each one's controls go into the menus it is added to.</summary>
+        static EnvDTE80.Commands2 NewCommands()
+        {
+            var commands = new Dictionary<string, Command>();
+            return Fake.Of<EnvDTE80.Commands2>(
+                "Item", Fake.Call(args =>
+                {
+                    Command command;
+                    if (!commands.TryGetValue((string)args[0], out command))
+                        throw new ArgumentException("No command " + args[0]);
+                    return command;
+                }),
+                "AddNamedCommand2", Fake.Call(args =>
+                {
+                    string name = ((AddIn)args[0]).ProgID + "." + args[1];
+                    Command command = null;
+                    command = Fake.Of<Command>(
+                        "Name", name,
+                        "AddControl", Fake.Call(a => ((Func<object[], object>)Fake.MembersOf(a[0])["Insert"])(new[] { args[2], a[1] })),
+                        "Delete", Fake.Call(a => commands.Remove(name)));
+                    commands[name] = command;
+                    return command;
+                }),
+                "CommandInfo", Fake.Call(args =>
+                {
+                    object guid, id;
+                    Fake.MembersOf(args[0]).TryGetValue("CommandGuid", out guid);
+                    Fake.MembersOf(args[0]).TryGetValue("CommandId", out id);
+                    args[1] = guid ?? Guid.Empty.ToString("B");
+                    args[2] = id ?? 0;
+                    return null;
+                }));
+        }
+
         /// <summary>Menus by name, each holding controls with the given captions and a few standard ones around them.</summary>
         static CommandBars NewCommandBars(string[] captions, params string[] names)
         {
@@ -214,6 +260,9 @@ namespace VisualStudioHost
             });
             foreach (string caption in new[] { "Add Reference..." }.Concat(captions).Concat(new[] { "Properties" }))
                 list.Add(NewControl(list, caption));
+            // Visual Studio's Add Reference command, after which add-ins put their entries.
+            Fake.MembersOf(list[0])["CommandGuid"] = "{1496A755-94DE-11D0-8C3F-00C04FC2AAE2}";
+            Fake.MembersOf(list[0])["CommandId"] = 1130;
             return bar;
         }
 
