@@ -44,5 +44,31 @@ namespace GalsaZa.WebDAV.Server.Tests
             Assert.Equal(1, dte.Solution.Projects.Item(1).Properties.Item("WebApplication.DebugStartAction").Value);
             Assert.Equal(Path.Combine(projectDir, "Web.config"), ((System.Collections.Generic.List<string>)Fake.MembersOf(dte)["OpenedFiles"]).Single());
         }
+
+        [Fact]
+        public void CalDavListenerWizardGeneratesAConsoleProjectWithoutTheHostingProcess()
+        {
+            IHostDte dte = VisualStudio.NewDte("12.0");
+            string projectDir = Path.Combine(output, "CalDav1");
+            var form = new WizardForm(WizardType.CalDAVCardDAVServer);
+            form.ProjectFile = Path.Combine(projectDir, "CalDav1.csproj");
+            form.Generator = new NewProjectGenerator(dte, "CalDav1", projectDir, "", "4.5", "<License/>", true, true);
+
+            var messages = Dialogs.Run(() => form.ShowDialog(),
+                Dialogs.Click<WizardForm>("btnNext"),
+                Dialogs.Click<WizardForm>("btnNext"),
+                Dialogs.Click<WizardForm>("btnNext"),
+                Dialogs.Click<WizardForm>("btnNext"),
+                Dialogs.ClickWhen<WizardForm>(f => f.Controls.Find("btnCancel", true)[0].Text == "&Close", "btnCancel"));
+
+            Assert.True(EnvDTE.wizardResult.wizardResultSuccess == form.Result, string.Join(" | ", messages));
+            Assert.Contains("<UseVSHostingProcess>false</UseVSHostingProcess>", File.ReadAllText(form.ProjectFile));
+            Assert.Contains("listener.Start();", File.ReadAllText(Path.Combine(projectDir, "Program.cs")));
+            string settings = File.ReadAllText(Path.Combine(projectDir, "App.config"));
+            Assert.Contains("<add key=\"CalDav\" value=\"True\" />", settings);
+            Assert.Contains("<add key=\"ACL\" value=\"True\" />", settings);
+            Assert.Equal(Path.Combine(projectDir, "WebDavSolution1.sln"), dte.Solution.FullName);
+            Assert.Empty((System.Collections.Generic.List<string>)Fake.MembersOf(dte)["OpenedFiles"]);
+        }
     }
 }
