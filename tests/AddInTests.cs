@@ -80,15 +80,9 @@ namespace GalsaZa.WebDAV.Server.Tests
 
         static System.Collections.Generic.List<string> ClickThrough(WizardForm form)
         {
-            return Dialogs.Run(() => form.ShowDialog(),
+            return Dialogs.Run(() => form.ShowDialog(), Dialogs.ThroughWizard<WizardForm>(5,
                 Dialogs.Click<WizardForm>("btnNext", "tbWebDavServerHttpPath", "DAV"),
-                Dialogs.Click<WizardForm>("rbStoreInDataBase"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.ClickWhen<WizardForm>(f => f.Controls.Find("btnCancel", true)[0].Text == "&Close", "btnCancel"));
+                Dialogs.Click<WizardForm>("rbStoreInDataBase")));
         }
 
         [Fact]

@@ -89,6 +89,13 @@ namespace GalsaZa.WebDAV.Server.Tests
             return parent.Controls.Find(name, true).First(c => c.Visible);
         }
 
+        /// <summary>The given steps, then Next clicked the given times, then Close once the wizard is done.</summary>
+        public static Step[] ThroughWizard<T>(int nextClicks, params Step[] first) where T : Form
+        {
+            return first.Concat(Enumerable.Repeat(Click<T>("btnNext"), nextClicks))
+                .Concat(new[] { ClickWhen<T>(form => Find(form, "btnCancel").Text == "&Close", "btnCancel") }).ToArray();
+        }
+
         /// <summary>Types into the named fields (name, text pairs) and clicks the named button of a form of type T, once the button is enabled.</summary>
         public static Step Click<T>(string button, params string[] fields) where T : Form
         {

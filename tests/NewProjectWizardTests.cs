@@ -26,12 +26,7 @@ namespace GalsaZa.WebDAV.Server.Tests
             Connect.SetCorrectDotNetVersionBinFolder(form.Generator.Params);
 
             var messages = Dialogs.Run(() => form.ShowDialog(),
-                Dialogs.Click<WizardForm>("rbStoreInDataBase"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.ClickWhen<WizardForm>(f => f.Controls.Find("btnCancel", true)[0].Text == "&Close", "btnCancel"));
+                Dialogs.ThroughWizard<WizardForm>(4, Dialogs.Click<WizardForm>("rbStoreInDataBase")));
 
             Assert.True(EnvDTE.wizardResult.wizardResultSuccess == form.Result, string.Join(" | ", messages));
             Assert.Equal(StorageType.MsSql, form.Generator.Params.Storage);
@@ -54,12 +49,7 @@ namespace GalsaZa.WebDAV.Server.Tests
             form.ProjectFile = Path.Combine(projectDir, "CalDav1.csproj");
             form.Generator = new NewProjectGenerator(dte, "CalDav1", projectDir, "", "4.5", "<License/>", true, true);
 
-            var messages = Dialogs.Run(() => form.ShowDialog(),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.Click<WizardForm>("btnNext"),
-                Dialogs.ClickWhen<WizardForm>(f => f.Controls.Find("btnCancel", true)[0].Text == "&Close", "btnCancel"));
+            var messages = Dialogs.Run(() => form.ShowDialog(), Dialogs.ThroughWizard<WizardForm>(4));
 
             Assert.True(EnvDTE.wizardResult.wizardResultSuccess == form.Result, string.Join(" | ", messages));
             Assert.Contains("<UseVSHostingProcess>false</UseVSHostingProcess>", File.ReadAllText(form.ProjectFile));
