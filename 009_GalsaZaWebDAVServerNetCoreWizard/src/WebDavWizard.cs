@@ -1,12 +1,13 @@
 using System;
-using GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard.RegistrationWizard;
+using GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.RegistrationWizard;
 using System.Runtime.InteropServices;
 using EnvDTE;
 using System.Windows.Forms;
-using GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard.Forms;
-using GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard.Generator;
+using GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms;
+using GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator;
+using GalsaZa.WebDAV.Server.Wizard4_5_3120_11;
 
-namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard
+namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard
 {
     /// <summary>
     /// The COM attributes and the fixed Guid let the development environment create this wizard
@@ -17,7 +18,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard
     public class WebDavWizard : IDTWizard
     {
         [ComVisible(true)]
-        public void Execute(object Application, int hwndOwner, ref object[] ContextParams, ref object[] CustomParams, ref wizardResult retval)
+        public void Execute(object Application, IntPtr hwndOwner, ref object[] ContextParams, ref object[] CustomParams, ref wizardResult retval)
         {
             try
             {

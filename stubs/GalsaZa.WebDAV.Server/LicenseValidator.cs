@@ -2,6 +2,7 @@
 // this repository): only what the wizards call. Its assembly version is the server version they show.
 // No licence key exists for it: the validator refuses every licence.
 using System;
+using System.Threading.Tasks;
 using GalsaZa.WebDAV.Server.Exceptions;
 
 namespace GalsaZa.WebDAV.Server.License
@@ -12,6 +13,12 @@ namespace GalsaZa.WebDAV.Server.License
         public static void CheckLicenseIsValid(string license)
         {
             throw new LicenseException(string.IsNullOrEmpty(license) ? "The license is empty." : "The license is not valid.");
+        }
+
+        /// <summary>The same check, as the .NET 4.6 engine offers it.</summary>
+        public static Task CheckLicenseIsValidAsync(string license)
+        {
+            return Task.Run(() => CheckLicenseIsValid(license));
         }
     }
 }

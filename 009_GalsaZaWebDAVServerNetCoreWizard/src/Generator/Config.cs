@@ -1,7 +1,7 @@
 using System.IO;
 using System.Reflection;
 
-namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard.Generator
+namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator
 {
     class Config
     {

@@ -1,7 +1,7 @@
-using GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3304;
+using GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321;
 
 
-namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard.Generator
+namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator
 {
     /// <summary>
     /// Base for generators; each instance owns one settings object, which it creates and never

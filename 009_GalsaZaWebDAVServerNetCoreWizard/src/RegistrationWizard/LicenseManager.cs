@@ -1,5 +1,6 @@
-using GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard.Generator;
+using GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator;
 using GalsaZa.WebDAV.Server.License;
+using GalsaZa.WebDAV.Server.Wizard.RegistrationWizard;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -7,7 +8,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
-namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard.RegistrationWizard
+namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.RegistrationWizard
 {
     internal static class LicenseManager
     {

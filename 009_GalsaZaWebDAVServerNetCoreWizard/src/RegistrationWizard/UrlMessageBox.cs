@@ -4,7 +4,7 @@ using System.Drawing.Text;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3304_15NetCoreWizard.RegistrationWizard
+namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.RegistrationWizard
 {
     public static class UrlMessageBox
     {

@@ -1,4 +1,5 @@
 using GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321;
+using GalsaZa.WebDAV.Server.Wizard4_5_3120_11;
 using System;
 using System.ComponentModel;
 using System.Data.SqlClient;
@@ -76,16 +77,16 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                 if (!CanGoWithNtfs())
                     return false;
 
-                pParams.Storage = StorageType.NTFS;
+                pParams.Storage = StorageType.Ntfs;
             }
             else if (rbStoreInDataBase.Checked)
-                pParams.Storage = StorageType.SQL;
+                pParams.Storage = StorageType.Db;
 
             pParams.PopulateWithSampleData = cbPopulateWithSampleData.Checked;
 
             // A missing LocalDB does not block the wizard; the user is only warned that the
             // database must be set up by hand.
-            if (pParams.Storage == StorageType.SQL && !checkSqlExpressInstalled())
+            if (pParams.Storage == StorageType.Db && !checkSqlExpressInstalled())
             {
                 MessageBox.Show("The wizard could not detect MS SQL LocalDB or SQL Express instance installed." + "\n" +
                 "You will need to run DB.sql manually and specify connection string in web.config");
@@ -96,7 +97,8 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
 
         /// <summary>
         /// Returns true only if a trusted connection to the default LocalDB instance opens. Only
-        /// SqlException counts as "not installed"; other exceptions propagate.
+        /// SqlException, or LocalDB not supported on this platform, counts as "not installed";
+        /// other exceptions propagate.
         /// </summary>
         private bool checkSqlExpressInstalled()
         {
@@ -112,7 +114,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                         connection.Open();
                     }
                 }
-                catch (SqlException)
+                catch (Exception ex) when (ex is SqlException || ex is PlatformNotSupportedException)
                 {
                     return false;
                 }

@@ -66,7 +66,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             }
             else if (rbAnonymous.Checked)
             {
-                pParams.AuthenticationType = AuthenticationType.Anonymous;
+                pParams.AuthenticationType = AuthenticationType.None;
             }
             else
             {
