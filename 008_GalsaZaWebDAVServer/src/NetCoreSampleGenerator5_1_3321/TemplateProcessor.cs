@@ -36,7 +36,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         /// <summary>
         /// Folders present in the OutputDir before the generation.
         /// </summary>
-        protected List<string> directoriesBefore = new List<string>();
+        List<string> directoriesBefore = new List<string>();
 
         /// <summary>
         /// Logs the message.
@@ -280,7 +280,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         /// <summary>
         /// Runs the processing with the templates' Params set to processingParams.
         /// </summary>
-        protected bool ProcessWithParams(object processingParams, Func<bool> processTemplateInternal)
+        protected bool ProcessWithParams(object processingParams, Func<bool> process)
         {
             logMessage("Start");
 
@@ -289,7 +289,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
             CallContext.LogicalSetData("Params", processingParams);
             try
             {
-                bool res = processTemplateInternal();
+                bool res = process();
                 logMessage("Done");
                 return res;
             }

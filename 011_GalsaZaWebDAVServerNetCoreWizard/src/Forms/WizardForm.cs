@@ -25,7 +25,6 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
         readonly List<Step> views = new List<Step>();
         readonly List<Label> labels = new List<Label>();
         int current;
-        string projectFile;
 
         private Panel panelSteps;
         private Panel panelView;
@@ -40,11 +39,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             labels.Add(AddLabel("Authentication"));
         }
 
-        public string ProjectFile
-        {
-            get { return projectFile; }
-            set { projectFile = value; }
-        }
+        public string ProjectFile { get; set; }
 
         public GeneratorBase Generator { get; set; }
 
@@ -58,7 +53,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             Result = EnvDTE.wizardResult.wizardResultBackOut;
             try
             {
-                views.Add(new Step1Control(Generator.Params, Path.GetDirectoryName(projectFile), new Uri(helpUrl, "#StorageType")));
+                views.Add(new Step1Control(Generator.Params, Path.GetDirectoryName(ProjectFile), new Uri(helpUrl, "#StorageType")));
                 views.Add(new Step2Control(Generator.Params, new Uri(helpUrl, "#AuthenticationSettings")));
                 views.Add(new StepFinal(new Uri(helpUrl, "#FinalStep")));
                 foreach (Step view in views)
