@@ -30,6 +30,7 @@ namespace GalsaZa.WebDAV.Server.Tests
 
             Assert.True(EnvDTE.wizardResult.wizardResultSuccess == form.Result, string.Join(" | ", messages));
             Assert.Equal(StorageType.MsSql, form.Generator.Params.Storage);
+            Assert.True(File.Exists(Path.Combine(projectDir, "App_Data", "WebDav", "DB", "WebDav.sql")));
             string project = File.ReadAllText(Path.Combine(projectDir, "WebDav1.csproj"));
             Assert.Contains("<VSToolsPath Condition=", project);
             Assert.Contains("Microsoft.WebApplication.targets\" Condition=\"false\" />", project);

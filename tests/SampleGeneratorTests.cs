@@ -50,9 +50,11 @@ namespace GalsaZa.WebDAV.Server.Tests
             Assert.False(File.Exists(Path.Combine(output, "Program.cs")));
 
             Directory.Delete(output, true);
-            Assert.True(new TemplateProcessor().ProcessTemplate(Params(HostingEnvironment.Listener, StorageType.FileSystem)));
+            var listener = Params(HostingEnvironment.Listener, StorageType.FileSystem);
+            listener.AuthenticationType = AuthenticationType.Digest;
+            Assert.True(new TemplateProcessor().ProcessTemplate(listener));
             Assert.Contains("<OutputType>Exe</OutputType>", Read("Dav Web.csproj"));
-            Assert.Contains("listener.Start();", Read("Program.cs"));
+            Assert.Contains("listener.AuthenticationSchemes = AuthenticationSchemes.Digest;\r\n            listener.Start();", Read("Program.cs"));
             Assert.Contains("<add key=\"RepositoryPath\"", Read("App.config"));
             Assert.False(File.Exists(Path.Combine(output, "Web.config")));
         }
@@ -68,6 +70,7 @@ namespace GalsaZa.WebDAV.Server.Tests
             prms.OutputDir = code;
             prms.DontGenerateProjectFiles = true;
             prms.DavUrlPrefix = "DAV";
+            prms.GenerateStorage = false;
 
             Assert.True(new TemplateProcessor().ProcessTemplate(prms));
 
@@ -82,7 +85,7 @@ namespace GalsaZa.WebDAV.Server.Tests
             Assert.Contains("path=\"DAV/*\"", config);
             Assert.Contains("<authentication mode=\"Forms\" />", config);
             Assert.DoesNotContain("mode=\"Windows\"", config);
-            // SQL storage: the database script, no repository folder.
+            // SQL storage, no server found: the database script to run by hand, no repository folder.
             Assert.True(File.Exists(Path.Combine(output, "App_Data", "WebDav", "DB", "WebDav.sql")));
             Assert.False(Directory.Exists(Path.Combine(output, "App_Data", "WebDav", "Storage")));
             Assert.Contains("const string Storage = \"MsSql\"", File.ReadAllText(Path.Combine(code, "DavContext.cs")));

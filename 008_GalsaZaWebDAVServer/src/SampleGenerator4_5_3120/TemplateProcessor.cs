@@ -1,3 +1,6 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -69,6 +72,12 @@ namespace GalsaZa.WebDav.Server.SampleGenerator4_5_3120
                 }
             }
 
+            if (processingParams.Storage == StorageType.MsSql)
+            {
+                // The script reaches the project also when no SQL Server was found, to be run by hand.
+                StoreGenerated("App_Data\\WebDav\\DB\\WebDav.sql", processingParams.ProjectRootFolder,
+                    File.ReadAllText(Path.Combine(processingParams.SampleModelPath, "DB\\WebDav.sql")));
+            }
             if (processingParams.GenerateStorage)
             {
                 GenerateStorage(processingParams);
@@ -77,8 +86,7 @@ namespace GalsaZa.WebDav.Server.SampleGenerator4_5_3120
         }
 
         /// <summary>
-        /// Creates the repository folder, with the model's sample files if asked, or places the
-        /// database script in App_Data.
+        /// Creates the repository folder, with the model's sample files if asked, or the database.
         /// </summary>
         private void GenerateStorage(ProcessingParams processingParams)
         {
@@ -94,8 +102,40 @@ namespace GalsaZa.WebDav.Server.SampleGenerator4_5_3120
             }
             else if (processingParams.Storage == StorageType.MsSql)
             {
-                StoreGenerated("App_Data\\WebDav\\DB\\WebDav.sql", processingParams.ProjectRootFolder,
-                    File.ReadAllText(Path.Combine(processingParams.SampleModelPath, "DB\\WebDav.sql")));
+                CreateDatabase(processingParams);
+            }
+        }
+
+        /// <summary>
+        /// Creates the database file that SqlConnectionString attaches (|DataDirectory| is the
+        /// project's App_Data), with its log beside it, on the server the string names, runs the
+        /// model's script in it and detaches it: the generated server attaches it when it connects.
+        /// </summary>
+        private void CreateDatabase(ProcessingParams processingParams)
+        {
+            var builder = new SqlConnectionStringBuilder(processingParams.SqlConnectionString);
+            string file = builder.AttachDBFilename.Replace("|DataDirectory|", Path.Combine(processingParams.ProjectRootFolder, "App_Data"));
+            string name = Path.GetFileNameWithoutExtension(file) + "_" + Guid.NewGuid().ToString("N");
+            builder.Remove("AttachDBFilename");
+            logMessage("Creating database " + file);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            using (var connection = new SqlConnection(builder.ConnectionString))
+            {
+                connection.Open();
+                var create = new SqlCommand("DECLARE @sql nvarchar(max) = N'CREATE DATABASE ' + QUOTENAME(@name)"
+                    + " + N' ON (NAME = ' + QUOTENAME(@name) + N', FILENAME = N''' + REPLACE(@file, '''', '''''') + N''')'"
+                    + " + N' LOG ON (NAME = ' + QUOTENAME(@name + N'_log') + N', FILENAME = N''' + REPLACE(@log, '''', '''''') + N''')';"
+                    + " EXEC (@sql)", connection);
+                create.Parameters.AddWithValue("@name", name);
+                create.Parameters.AddWithValue("@file", file);
+                create.Parameters.AddWithValue("@log", Path.ChangeExtension(file, null) + "_log.ldf");
+                create.ExecuteNonQuery();
+                connection.ChangeDatabase(name);
+                new SqlCommand(File.ReadAllText(Path.Combine(processingParams.SampleModelPath, "DB\\WebDav.sql")), connection).ExecuteNonQuery();
+                connection.ChangeDatabase("master");
+                var detach = new SqlCommand("sp_detach_db", connection) { CommandType = CommandType.StoredProcedure };
+                detach.Parameters.AddWithValue("@dbname", name);
+                detach.ExecuteNonQuery();
             }
         }
 

@@ -12,7 +12,11 @@ namespace WebDAVServer
         {
             var listener = new HttpListener();
             listener.Prefixes.Add("http://localhost:8080/");
-//$&lt;# if ((Params.AuthenticationType & AuthenticationType.Anonymous) == 0) { #> authenticated users only
+//$&lt;# if (Params.AuthenticationType == AuthenticationType.Basic) { #> authenticated users only, by the scheme chosen: Basic
+            listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
+//$&lt;# } else if (Params.AuthenticationType == AuthenticationType.Digest) { #> Digest
+            listener.AuthenticationSchemes = AuthenticationSchemes.Digest;
+//$&lt;# } else if ((Params.AuthenticationType & AuthenticationType.Anonymous) == 0) { #> Windows
             listener.AuthenticationSchemes = AuthenticationSchemes.IntegratedWindowsAuthentication;
 //$&lt;# } #> end
             listener.Start();
