@@ -76,6 +76,36 @@ namespace GalsaZa.WebDAV.Server.Tests
         }
 
         [Fact]
+        public void TheCommandFindsTheWizardThroughTheInstallRecordAndReachesTheLicenceGate()
+        {
+            const string record = @"SOFTWARE\GalsaZa\WebDAV Server Engine .NET";
+            IHostDte dte = VisualStudio.NewDte("15.0", Captions);
+            VisualStudio.AddProject(dte, "/tmp/Web/Web.csproj", new[] { "System.Web" });
+            var package = new GalsaZa.WebDav.Server.Vsix4_5_3042.VSixPackage4_5_3042();
+            package.SetSite(dte);
+            var commands = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
+            Guid commandSet = (Guid)package.GetType().Assembly.GetTypes().First(t => t.Name == "GuidList").GetField("guidWizardPackage2010Project").GetValue(null);
+            MenuCommand command = commands.FindCommand(new CommandID(commandSet, 0x100));
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(record))
+                key.DeleteValue("4.5.3042", false);
+
+            Assert.Equal(new[] { "Registry record cannot be found: HKLM\\SOFTWARE\\GalsaZa\\WebDAV Server Engine .NET key: 4.5.3042" + Environment.NewLine + "Please reinstall." },
+                Dialogs.Run(command.Invoke));
+
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(record))
+                key.SetValue("4.5.3042", Path.Combine(TestLayout.ProductDir, "VSWizard15"));
+            try
+            {
+                Dialogs.Run(command.Invoke, Dialogs.Click<GalsaZa.WebDAV.Server.Wizard.RegistrationWizard.RegistrationForm>("btnBack"));
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(record))
+                    key.DeleteValue("4.5.3042");
+            }
+        }
+
+        [Fact]
         public void FirstRunSortsTheMenuEntriesOnceAndClearsTheRecord()
         {
             const string key = @"SOFTWARE\GalsaZa\WebDAV Server Engine .NET\5.1.3321";
