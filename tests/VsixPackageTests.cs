@@ -16,17 +16,19 @@ namespace GalsaZa.WebDAV.Server.Tests
     {
         static readonly string[] Captions = { "Add CalDAV/CardDAV Server Implementation 5.1.3321...", "Add WebDAV Server Implementation 5.1.3321...", "Add WebDAV Server Implementation 4.5.3120..." };
 
-        static bool[] SiteAndQueryStatus(Type packageType, IHostDte dte)
+        /// <summary>Sites a new package of the type and returns its WebDAV and CalDAV/CardDAV commands.</summary>
+        static MenuCommand[] SiteCommands(Type packageType, IHostDte dte)
         {
             var package = (Package)Activator.CreateInstance(packageType);
             package.SetSite(dte);
             Guid commandSet = (Guid)packageType.Assembly.GetTypes().First(t => t.Name == "GuidList").GetField("guidWizardPackage2010Project").GetValue(null);
             var commands = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
-            return new[] { 0x100, 0x101 }.Select(id =>
-            {
-                MenuCommand command = commands.FindCommand(new CommandID(commandSet, id));
-                return (command.OleStatus & 2) != 0;
-            }).ToArray();
+            return new[] { 0x100, 0x101 }.Select(id => commands.FindCommand(new CommandID(commandSet, id))).ToArray();
+        }
+
+        static bool[] SiteAndQueryStatus(Type packageType, IHostDte dte)
+        {
+            return SiteCommands(packageType, dte).Select(command => (command.OleStatus & 2) != 0).ToArray();
         }
 
         [Theory]
@@ -81,11 +83,7 @@ namespace GalsaZa.WebDAV.Server.Tests
             const string record = @"SOFTWARE\GalsaZa\WebDAV Server Engine .NET";
             IHostDte dte = VisualStudio.NewDte("15.0", Captions);
             VisualStudio.AddProject(dte, "/tmp/Web/Web.csproj", new[] { "System.Web" });
-            var package = new GalsaZa.WebDav.Server.Vsix4_5_3042.VSixPackage4_5_3042();
-            package.SetSite(dte);
-            var commands = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
-            Guid commandSet = (Guid)package.GetType().Assembly.GetTypes().First(t => t.Name == "GuidList").GetField("guidWizardPackage2010Project").GetValue(null);
-            MenuCommand command = commands.FindCommand(new CommandID(commandSet, 0x100));
+            MenuCommand command = SiteCommands(typeof(GalsaZa.WebDav.Server.Vsix4_5_3042.VSixPackage4_5_3042), dte)[0];
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(record))
                 key.DeleteValue("4.5.3042", false);
 

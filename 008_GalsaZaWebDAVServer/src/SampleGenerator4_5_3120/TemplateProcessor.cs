@@ -20,6 +20,11 @@ namespace GalsaZa.WebDav.Server.SampleGenerator4_5_3120
         /// </summary>
         const string ModelNamespace = "WebDAVServer";
 
+        /// <summary>
+        /// The SQL storage's database script, in the project.
+        /// </summary>
+        const string ScriptFile = "App_Data\\WebDav\\DB\\WebDav.sql";
+
         static readonly string[] extensions = { ".cs", ".config", ".csproj", ".aspx", ".asax" };
 
         /// <summary>
@@ -75,7 +80,7 @@ namespace GalsaZa.WebDav.Server.SampleGenerator4_5_3120
             if (processingParams.Storage == StorageType.MsSql)
             {
                 // The script reaches the project also when no SQL Server was found, to be run by hand.
-                StoreGenerated("App_Data\\WebDav\\DB\\WebDav.sql", processingParams.ProjectRootFolder,
+                StoreGenerated(ScriptFile, processingParams.ProjectRootFolder,
                     File.ReadAllText(Path.Combine(processingParams.SampleModelPath, "DB\\WebDav.sql")));
             }
             if (processingParams.GenerateStorage)
@@ -109,7 +114,8 @@ namespace GalsaZa.WebDav.Server.SampleGenerator4_5_3120
         /// <summary>
         /// Creates the database file that SqlConnectionString attaches (|DataDirectory| is the
         /// project's App_Data), with its log beside it, on the server the string names, runs the
-        /// model's script in it and detaches it: the generated server attaches it when it connects.
+        /// script stored in the project in it and detaches it: the generated server attaches it
+        /// when it connects.
         /// </summary>
         private void CreateDatabase(ProcessingParams processingParams)
         {
@@ -131,7 +137,7 @@ namespace GalsaZa.WebDav.Server.SampleGenerator4_5_3120
                 create.Parameters.AddWithValue("@log", Path.ChangeExtension(file, null) + "_log.ldf");
                 create.ExecuteNonQuery();
                 connection.ChangeDatabase(name);
-                new SqlCommand(File.ReadAllText(Path.Combine(processingParams.SampleModelPath, "DB\\WebDav.sql")), connection).ExecuteNonQuery();
+                new SqlCommand(File.ReadAllText(FilesGenerated[ScriptFile]), connection).ExecuteNonQuery();
                 connection.ChangeDatabase("master");
                 var detach = new SqlCommand("sp_detach_db", connection) { CommandType = CommandType.StoredProcedure };
                 detach.Parameters.AddWithValue("@dbname", name);
