@@ -84,6 +84,28 @@ namespace GalsaZa.WebDAV.Server.Tests
             return string.Join(" ", form.Controls.OfType<Label>().Select(l => drawn.ContainsKey(l.Name) ? drawn[l.Name] : l.Text));
         }
 
+        /// <summary>Paints the named control of the page that create makes, at the given width, on a thread of its own: true when painting ends within ten seconds without an error.</summary>
+        public static bool PaintsAtWidth(Func<Control> create, string name, int width)
+        {
+            bool painted = false;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    Control control = create().Controls.Find(name, true).First();
+                    control.Width = width;
+                    control.DrawToBitmap(new System.Drawing.Bitmap(width, 60), new System.Drawing.Rectangle(0, 0, width, 60));
+                    painted = true;
+                }
+                catch (Exception)
+                {
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            return thread.Join(10000) && painted;
+        }
+
         public static Control Find(Control parent, string name)
         {
             return parent.Controls.Find(name, true).First(c => c.Visible);

@@ -97,6 +97,8 @@ namespace GalsaZa.WebDAV.Server.Tests
             foreach (string file in processor.FilesGenerated.Values)
                 Assert.False(File.Exists(file), file);
             Assert.False(Directory.Exists(Path.Combine(output, "Authentication")));
+            Assert.False(File.Exists(Path.Combine(output, "2nd Dav-App.csproj")));
+            Assert.False(File.Exists(Path.Combine(output, "DB", "WebDavEngine.sql")));
             Assert.True(File.Exists(Path.Combine(output, "Properties", "keep.txt")));
             Assert.Equal("yes", finished);
         }

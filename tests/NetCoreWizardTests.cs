@@ -35,5 +35,11 @@ namespace GalsaZa.WebDAV.Server.Tests
             Assert.Equal(Path.Combine(projectDir, "NetCoreWebDavApplication97.sln"), dte.Solution.FullName);
             Assert.Equal(form.ProjectFile, dte.Solution.Projects.Item(1).FullName);
         }
+
+        [Fact]
+        public void AuthenticationTextWrapsOnANarrowButton()
+        {
+            Assert.True(Dialogs.PaintsAtWidth(() => new GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms.Step2Control(new ProcessingParams(), null), "rbBasic", 60));
+        }
     }
 }

@@ -61,5 +61,11 @@ namespace GalsaZa.WebDAV.Server.Tests
             Assert.Equal(Path.Combine(projectDir, "WebDavSolution1.sln"), dte.Solution.FullName);
             Assert.Empty((System.Collections.Generic.List<string>)Fake.MembersOf(dte)["OpenedFiles"]);
         }
+
+        [Fact]
+        public void AuthenticationTextWrapsOnANarrowButton()
+        {
+            Assert.True(Dialogs.PaintsAtWidth(() => new Step4Control(new ProcessingParams(), null), "rbBasic", 60));
+        }
     }
 }

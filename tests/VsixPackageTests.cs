@@ -117,6 +117,15 @@ namespace GalsaZa.WebDAV.Server.Tests
             Assert.Equal(new[] { "Add Reference...", Captions[0], Captions[2], Captions[1], "Properties" },
                 menu.Controls.Cast<CommandBarControl>().Select(c => c.Caption).ToArray());
             Assert.Null(Registry.CurrentUser.OpenSubKey(key));
+
+            // The entry that sorts last is also the menu's last control.
+            Registry.CurrentUser.CreateSubKey(key).SetValue("15.0", "1");
+            dte = VisualStudio.NewDte("15.0", Captions);
+            VisualStudio.AddProject(dte, "/tmp/Web/Web.csproj", new[] { "System.Web" });
+            foreach (string name in new[] { "Project", "Web Project Folder" })
+                ((CommandBars)dte.CommandBars)[name].Controls[5].Delete();
+            Assert.Empty(Dialogs.Run(() => SiteAndQueryStatus(typeof(Vsix5_1_3321.VSixPackage5_1_3321), dte)));
+            Assert.Null(Registry.CurrentUser.OpenSubKey(key));
         }
     }
 }

@@ -129,10 +129,8 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
             // the first control.
             int newIndex = oldIndex;
             //moving through GalsaZa controls
-            while (IsGalsaZaControl(projectMenu.Controls[newIndex + 1]) && (commandText.CompareTo(projectMenu.Controls[newIndex + 1].Caption) > 0))
+            while (newIndex < projectMenu.Controls.Count && IsGalsaZaControl(projectMenu.Controls[newIndex + 1]) && (commandText.CompareTo(projectMenu.Controls[newIndex + 1].Caption) > 0))
             {
-                // Reading Controls past the last entry throws, so this loop relies on a
-                // non-product entry following the group.
                 newIndex++;
             }
 
@@ -363,7 +361,7 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
                     return projects.Item(1);
                 }
             }
-            return activeSolutionProjects.GetValue(0) as EnvDTE.Project;
+            return activeSolutionProjects.GetValue(0) as EnvDTE.Project ?? dte.Solution.Item(activeSolutionProjects.GetValue(0));
         }
 
         //check whether the WebDAV Engine have been added to the opened projects

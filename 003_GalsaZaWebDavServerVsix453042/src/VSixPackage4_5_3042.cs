@@ -111,10 +111,9 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
             }
 
             int commandBarEnd = commandBarStart;
-            // Walks forward while the next control shares the prefix and sorts before commandText.
-            // Reaching the end of the bar throws, which the caller's catch turns into a message
-            // box.
-            while (IsGalsaZaControl(currentBar.Controls[commandBarEnd + 1]) && commandText.CompareTo(currentBar.Controls[commandBarEnd + 1].Caption) > 0)
+            // Walks forward while the next control shares the prefix and sorts before commandText,
+            // up to the end of the bar.
+            while (commandBarEnd < currentBar.Controls.Count && IsGalsaZaControl(currentBar.Controls[commandBarEnd + 1]) && commandText.CompareTo(currentBar.Controls[commandBarEnd + 1].Caption) > 0)
             {
                 commandBarEnd++;
             }
@@ -317,7 +316,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
                     return projs.Item(1);
                 }
             }
-            return projects.GetValue(0) as Project;
+            return projects.GetValue(0) as Project ?? dte.Solution.Item(projects.GetValue(0));
         }
 
         public static ProjectStatus GetProjectStatus(Project project, DTE2 dte)

@@ -140,7 +140,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
             int newItemIndex = currntItemIndex;
             // Controls are 1-based; the loop stops at the first neighbour that is not ours or
             // sorts at or after commandText.
-            while (IsGalsaZaControl(projectMenu.Controls[newItemIndex + 1]) && commandText.CompareTo(projectMenu.Controls[newItemIndex + 1].Caption) > 0)
+            while (newItemIndex < projectMenu.Controls.Count && IsGalsaZaControl(projectMenu.Controls[newItemIndex + 1]) && commandText.CompareTo(projectMenu.Controls[newItemIndex + 1].Caption) > 0)
             {
                 newItemIndex++;
             }
@@ -350,7 +350,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
                     return l.Item(1);
                 }
             }
-            return activeSolutionProjects.GetValue(0) as Project; 
+            return activeSolutionProjects.GetValue(0) as Project ?? dte.Solution.Item(activeSolutionProjects.GetValue(0)); 
         }
         #region GetProjectStatus and GetProjectTypeGuids
 

@@ -122,7 +122,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
             int newIndex = indexOfCommandInCommandBar;
 
             // Iterate commands and find new index to insert our command
-            while (IsGalsaZaControl(barThatContainsCommand.Controls[newIndex + 1]) && commandText.CompareTo(barThatContainsCommand.Controls[newIndex + 1].Caption) > 0)
+            while (newIndex < barThatContainsCommand.Controls.Count && IsGalsaZaControl(barThatContainsCommand.Controls[newIndex + 1]) && commandText.CompareTo(barThatContainsCommand.Controls[newIndex + 1].Caption) > 0)
             {
                 newIndex++;
             }
@@ -339,7 +339,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
                 }
             }
 
-            return activeSolutionProjects.GetValue(0) as Project;
+            return activeSolutionProjects.GetValue(0) as Project ?? dte.Solution.Item(activeSolutionProjects.GetValue(0));
         }
 
         public static ProjectStatus GetProjectStatus(Project project, DTE2 dte)

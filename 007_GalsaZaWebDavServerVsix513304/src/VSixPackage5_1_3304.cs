@@ -137,9 +137,9 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
                 }
 
             int n = currentIndex;
-            // Walks forward while the next control is ours and sorts before commandText; this
-            // assumes a control always follows, since indexing past Count throws.
-            while (IsGalsaZaControl(projectMenu.Controls[n + 1]) && commandText.CompareTo(projectMenu.Controls[n + 1].Caption) > 0)
+            // Walks forward while the next control is ours and sorts before commandText, up to the
+            // end of the menu.
+            while (n < projectMenu.Controls.Count && IsGalsaZaControl(projectMenu.Controls[n + 1]) && commandText.CompareTo(projectMenu.Controls[n + 1].Caption) > 0)
             {
                 n++;
             }
@@ -377,7 +377,7 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
                         return projects.Item(1);
                 }
             }
-            return activeSolutionProjects.GetValue(0) as EnvDTE.Project;
+            return activeSolutionProjects.GetValue(0) as EnvDTE.Project ?? dte.Solution.Item(activeSolutionProjects.GetValue(0));
         }
 
         /// <summary>

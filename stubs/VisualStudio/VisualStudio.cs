@@ -273,6 +273,7 @@ namespace VisualStudioHost
                 "Caption", caption,
                 "BeginGroup", false,
                 "Index", Fake.Call(args => list.IndexOf(control) + 1),
+                "Delete", Fake.Call(args => list.Remove(control)),
                 "Move", Fake.Call(args =>
                 {
                     list.Remove(control);

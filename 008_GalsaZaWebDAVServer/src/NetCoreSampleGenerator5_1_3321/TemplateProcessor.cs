@@ -77,6 +77,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                     // File.Copy without overwrite throws if the output already holds this file,
                     // which aborts generation.
                     File.Copy(file, Path.Combine(processingParams.OutputDir, processingParams.ProjectName + ".csproj"));
+                    FilesGenerated.Add(processingParams.ProjectName + ".csproj", Path.Combine(processingParams.OutputDir, processingParams.ProjectName + ".csproj"));
                     continue;
                 }
 
@@ -86,6 +87,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                     string dstFileName = Path.Combine(processingParams.OutputDir, file.Substring(modelPath.Length).Trim('\\', '/'));
                     Directory.CreateDirectory(Path.GetDirectoryName(dstFileName));
                     File.Copy(file, dstFileName);
+                    FilesGenerated.Add(file.Substring(modelPath.Length).Trim('\\', '/'), dstFileName);
                     continue;
                 }
 
@@ -255,7 +257,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         }
 
         /// <summary>
-        /// Only top-level subfolders of OutputDir are recorded; deeper folders that already existed
+        /// OutputDir and its top-level subfolders are recorded; deeper folders that already existed
         /// are not.
         /// </summary>
         protected void RememberFoldersTree(string outputDir)
@@ -264,6 +266,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
             {
                 return;
             }
+            directoriesBefore.Add(outputDir);
             directoriesBefore.AddRange(Directory.GetDirectories(outputDir));
         }
 

@@ -99,11 +99,12 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
 
             for (int i = 0; i < text.Length; i++)
                 if (text[i] == ' ') posOfSpace.Add(i);
-            int beginOfString = 0;
+            int beginOfString = -1;
             int endOfString = 0;
             do
             {
-                for (int i = beginOfString; i < posOfSpace.Count; i++)
+                int firstWord = beginOfString + 1;
+                for (int i = firstWord; i < posOfSpace.Count; i++)
                 {
                     float width = g.MeasureString(text.Substring(endOfString, posOfSpace[i] - endOfString), nfont).Width;
                     // The 18 px left margin leaves room for the radio glyph. The first line also
@@ -112,8 +113,8 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                     if (offset + 18 + width > control.Width)
                     {
                         // The word that overflows is pushed to the next line by ending at the
-                        // previous space.
-                        beginOfString = i - 1;
+                        // previous space; a line holds at least one word.
+                        beginOfString = Math.Max(i - 1, firstWord);
                         break;
                     }
                     beginOfString = i;
@@ -126,6 +127,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                 // Each wrapped line moves down one font line height, starting 2 px from the top.
                 gap += nfont.GetHeight();
             } while (beginOfString < posOfSpace.Count - 1);
+            bfont.Dispose();
         }
 
         void Anonymous_Paint(object sender, PaintEventArgs e)

@@ -394,21 +394,21 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                     if (txt[i] == ' ')
                         indexes.Add(i);
 
-                int j = 0;
+                int j = -1;
                 int endOfLineWord = 0;
                 do
                 {
                     // Extends the line one word at a time until it would pass the control's width.
                     // The offset of 18 leaves room for the check glyph.
-                    for (int i = j; i < indexes.Count; i++)
+                    int firstWord = j + 1;
+                    for (int i = firstWord; i < indexes.Count; i++)
                     {
                         float h = g.MeasureString(txt.Substring(endOfLineWord, indexes[i] - endOfLineWord), font).Width;
                         if (width + 18 + h > control.Width)
                         {
-                            // Steps back to the last word that still fit. If the very first word
-                            // of a line does not fit, j becomes the previous index and may fall
-                            // below the line start.
-                            j = i - 1;
+                            // Steps back to the last word that still fit; a line holds at least
+                            // one word.
+                            j = Math.Max(i - 1, firstWord);
                             break;
                         }
                         j = i;
@@ -422,6 +422,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                     height += font.GetHeight();
                 }
                 while (j < indexes.Count - 1);
+                f.Dispose();
             }
             catch (Exception e)
             {

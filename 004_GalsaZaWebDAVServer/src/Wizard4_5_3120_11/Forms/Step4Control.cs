@@ -231,18 +231,18 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
             for (int i = 0; i < text.Length; i++)
                 if (text[i] == ' ') spaceLocations.Add(i);
 
-            int i1 = 0;
+            int i1 = -1;
             int prevPos = 0;
             do
             {
-                // Takes as many words as fit. If even the first candidate does not fit, i1 becomes
-                // i - 1, which can point back at the previous break or go below zero.
-                for (int i = i1; i < spaceLocations.Count; i++)
+                // Takes as many words as fit, and at least the first candidate.
+                int firstWord = i1 + 1;
+                for (int i = firstWord; i < spaceLocations.Count; i++)
                 {
                     float delta = g.MeasureString(text.Substring(prevPos, spaceLocations[i] - prevPos), normalFont).Width;
                     if (firstWidth + 18 + delta > control.Width)
                     {
-                        i1 = i - 1;
+                        i1 = Math.Max(i - 1, firstWord);
                         break;
                     }
                     i1 = i;                    
@@ -253,6 +253,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                 prevPos = spaceLocations[i1];
                 lineTop += normalFont.GetHeight();
             } while (i1 < spaceLocations.Count - 1);
+            boldFont.Dispose();
         }
 
         private void rbAnonymous_Paint(object sender, PaintEventArgs e)
