@@ -49,7 +49,7 @@ namespace GalsaZa.WebDAV.Server.Tests
             connect.OnConnection(dte, ext_ConnectMode.ext_cm_AfterStartup, VisualStudio.NewAddIn(ProgId), ref custom);
 
             string[] captions = ((CommandBars)dte.CommandBars)["Web Project Folder"].Controls.Cast<CommandBarControl>().Select(c => c.Caption).ToArray();
-            Assert.Equal(new[] { "Add Reference...", "Properties", "Add CalDAV/CardDAV Server Implementation (v5.1.3321)...", "Add WebDAV Server Implementation (v5.1.3321)..." }, captions);
+            Assert.Equal(new[] { "Add Reference...", "Add CalDAV/CardDAV Server Implementation (v5.1.3321)...", "Add WebDAV Server Implementation (v5.1.3321)...", "Properties" }, captions);
 
             NewWebApplication(dte, "System.Web");
             Assert.Equal(vsCommandStatus.vsCommandStatusSupported | vsCommandStatus.vsCommandStatusEnabled, QueryStatus(connect));
@@ -121,6 +121,32 @@ namespace GalsaZa.WebDAV.Server.Tests
             Assert.Contains(messages, m => m.Contains("The project file cannot be saved."));
             Assert.False(Directory.Exists(Path.Combine(dir, "WebDAVServerImpl")));
             Assert.Equal(OriginalWebConfig, File.ReadAllText(Path.Combine(dir, "Web.config")));
+        }
+
+        [Fact]
+        public void ARefusedReadOnlyProjectFileStopsTheWizardBeforeAnyChange()
+        {
+            IHostDte dte = VisualStudio.NewDte("12.0");
+            Project project = NewWebApplication(dte, "System.Web");
+            string dir = Path.GetDirectoryName(project.FullName);
+            File.SetAttributes(project.FullName, FileAttributes.ReadOnly);
+            WizardForm form = NewWizard(project);
+
+            var messages = ClickThrough(form);
+
+            Assert.Contains(messages, m => m.Contains("marked as read-only"));
+            Assert.False(Directory.Exists(Path.Combine(dir, "WebDAVServerImpl")));
+            Assert.Equal(OriginalWebConfig, File.ReadAllText(Path.Combine(dir, "Web.config")));
+        }
+
+        [Fact]
+        public void DisabledAuthenticationOptionsAreNotApplied()
+        {
+            var prms = new GalsaZa.WebDav.Server.SampleGenerator4_5_3120.ProcessingParams { ACL = true, ProjectRootFolder = output };
+            var page = new AuthModeStepForExistingProject(prms, WizardType.WebDAVServer, null);
+            ((System.Windows.Forms.RadioButton)page.Controls.Find("rbFormsCookies", true)[0]).Checked = true;
+            page.SetSettings();
+            Assert.Equal(GalsaZa.WebDav.Server.SampleGenerator4_5_3120.AuthenticationType.FormsCookies, prms.AuthenticationType);
         }
     }
 }

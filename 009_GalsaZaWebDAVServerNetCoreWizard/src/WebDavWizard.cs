@@ -62,6 +62,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard
                 wizForm.ShowDialog();
 
                 retval = wizForm.Result;
+                wizForm.Dispose();
             }
             catch (Exception e)
             {

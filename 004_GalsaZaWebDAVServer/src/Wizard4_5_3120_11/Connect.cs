@@ -162,8 +162,8 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
                     }
 
                     // For example, if the anchor is at 5 and one sibling item is at 6, the loop
-                    // stops on the control at 7 and the insert index is 8, one past that control.
-                    newIndex = menuCommandBar.Controls[i].Index + 1;
+                    // stops on the control at 7, and the new item is inserted at 7.
+                    newIndex = menuCommandBar.Controls[i].Index;
                     break;
                 }
             }

@@ -17,8 +17,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
                 return null;
             }
 
-            // If the hierarchy lookup fails, this stays empty, and new Guid("") throws
-            // FormatException.
+            // If the hierarchy lookup fails, this stays empty and no GUID is returned.
             string projectTypeGuidString = "";
 
             // Query Solution services
@@ -38,7 +37,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
                 hr = aggregatableProject.GetAggregateProjectTypeGuids(out projectTypeGuidString);
             }
 
-            string[] typeGuids = projectTypeGuidString.Split(';');
+            string[] typeGuids = projectTypeGuidString.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             List<Guid> result = new List<Guid>(typeGuids.Length);
             foreach (string typeGuid in typeGuids)
                 result.Add(new Guid(typeGuid));

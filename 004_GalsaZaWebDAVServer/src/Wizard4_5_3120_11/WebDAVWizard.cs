@@ -67,6 +67,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
                 // The result comes from the form, so cancelling the dialog decides what Visual
                 // Studio does with the new project.
                 retval = wizardForm.Result;
+                wizardForm.Dispose();
             }
             catch (Exception ex)
             {

@@ -70,7 +70,8 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
 
             SetUrlTarget(label, text);
 
-            return form.ShowDialog();
+            using (form)
+                return form.ShowDialog();
         }
 
         static string target;
@@ -168,6 +169,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
                 top += (float)font.GetHeight();
 
             } while (wordsOriginIdx < wordsIndexes.Count - 1);
+            url.Dispose();
         }
 
         private static void Print(Graphics g, string sbstr, Font url, Font font, Brush urlBrush, Brush brush, float l, float t)

@@ -87,7 +87,8 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
             // Dynamically attach paint event
             label.Paint += new PaintEventHandler(label_Paint);
             SetUrlTarget(label, text);
-            return form.ShowDialog();
+            using (form)
+                return form.ShowDialog();
 
         }
 
@@ -192,6 +193,7 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
                 // Advances one line height after each wrapped line.
                 y_offset += control_font.GetHeight(); // extra shift if string will have to be printed in 2 lines
             } while (start < indexes.Count - 1);
+            url_font.Dispose();
         }
 
         // This function will help us draw text

@@ -6,6 +6,7 @@ using GalsaZa.WebDav.Server.SampleGenerator4_5_3120;
 using System.DirectoryServices;
 using System.Management;
 using System.Collections.Generic;
+using System.Linq;
 using CubicOrange.Windows.Forms.ActiveDirectory;
 using System.Runtime.InteropServices;
 
@@ -14,6 +15,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
     public partial class AclOptionsControl : Xstep
     {
         private const string defaultUserName = "WebDAV_anonymous";
+        private string newAccountName;
 
         public AclOptionsControl(ProcessingParams processingParams, Uri helpUrl)
             : base(helpUrl)
@@ -116,6 +118,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                 DirectorySearcher search = new DirectorySearcher(searchRoot);
                 // Any type other than Groups is searched as users.
                 search.Filter = "(objectClass=" + (type == ObjectTypes.Groups ? "Group" : "user") + ")";
+                search.PageSize = 1000;
                 SearchResultCollection result = search.FindAll();
                 List<string> localUsers = new List<string>(result.Count);
                 foreach (SearchResult sr in result)
@@ -128,7 +131,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
         {
             if (ckBoxAllowAnonymousAccess.Checked)
             {
-                pParams.AnonymousUserLogin = tbAccountName.Text;
+                pParams.AnonymousUserLogin = rbCreateNewWindowsAccount.Checked ? newAccountName : tbAccountName.Text;
                 pParams.AnonymousUserPassword = tbPassword.Text;
             }
             else
@@ -264,8 +267,8 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
         }
 
         /// <summary>
-        /// Relies on GenerateUserList having added an entry for the selected domain; without one,
-        /// the indexer throws.
+        /// Checks the name against the users GenerateUserList found for the selected domain, if it
+        /// found any.
         /// </summary>
         private void GenerateUniqueUserName(string selected)
         {
@@ -274,12 +277,13 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
             // Adds an increasing number until the name is unused in the selected domain. For
             // example, if WebDAV_anonymous and WebDAV_anonymous1 both exist, the result is
             // WebDAV_anonymous2.
-            while (domainsUsers[selected].Contains(defUserName))
+            while (domainsUsers.ContainsKey(selected) && domainsUsers[selected].Contains(defUserName, StringComparer.OrdinalIgnoreCase))
             {
                 defUserName = defaultUserName + j.ToString();
                 j++;
             }
-            rbCreateNewWindowsAccount.Text = rbCreateNewWindowsAccountText.Replace("<USERNAME>", selected + "\\" + defUserName);
+            newAccountName = selected + "\\" + defUserName;
+            rbCreateNewWindowsAccount.Text = rbCreateNewWindowsAccountText.Replace("<USERNAME>", newAccountName);
         }
 
         private void cmbDomains_SelectedIndexChanged(object sender, EventArgs e)

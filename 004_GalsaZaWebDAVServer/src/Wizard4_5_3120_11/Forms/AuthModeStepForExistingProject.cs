@@ -158,7 +158,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                 {
                     pParams.AuthenticationType |= AuthenticationType.Basic;
                 }
-                else if (cbDigest.Checked)
+                else if (cbDigest.Checked && cbDigest.Enabled)
                 {
                     pParams.AuthenticationType |= AuthenticationType.Digest;
 
@@ -168,7 +168,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                     this.fixMembershipProviderParameters();
                 }
 
-                if (cbMsofba.Checked)
+                if (cbMsofba.Checked && cbMsofba.Enabled)
                 {
                     pParams.AuthenticationType |= AuthenticationType.MsOfba;
                 }

@@ -35,6 +35,8 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 
             // Delta-V Class 2 support defines additional requirements.
             rbCheckOutIfLocked.Enabled = pParams.Class2;
+            if (!pParams.Class2 && rbCheckOutIfLocked.Checked)
+                rbCheckOutUpdateCheckinIfNotLocked.Checked = true;
         }
 
         public override bool SetSettings()

@@ -73,9 +73,10 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
         /// </summary>
         public override void Entering()
         {            
-            // ACL can be chosen only when DavUrlPrefix is null or empty. The MsSql check below can
-            // disable it again.
+            // ACL can be chosen only when DavUrlPrefix is null or empty; otherwise it is also
+            // unchecked. The MsSql check below can disable it again.
             ckBoxAcl.Enabled = string.IsNullOrEmpty(pParams.DavUrlPrefix);            
+            if (!ckBoxAcl.Enabled) ckBoxAcl.Checked = false;
             ckBoxQuota.Enabled = true;           
             ckBoxDeltav.Enabled = true;
 

@@ -154,7 +154,8 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                 // With CalDAV or CardDAV on, Basic and Digest stay enabled even without a
                 // provider, and Basic is preselected.
                 rbBasic.Enabled = rbDigest.Enabled = (hasProvider && !pParams.ACL) || pParams.CalDav || pParams.CardDav;
-                rbBasic.Checked = pParams.CalDav || pParams.CardDav;
+                if (pParams.CalDav || pParams.CardDav)
+                    rbBasic.Checked = true;
 
                 lblAspNetForms.Visible = lblNoteAspNetForms.Visible = lblAspNetWindows.Visible = false;
 

@@ -83,6 +83,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
             else
             {
                 MessageBox.Show( "Incorrect project type.", WizardForm.FormHeader );
+                return;
             }
             
             // This leaves exactly one trailing slash, whether BrowseUrl had none or several.

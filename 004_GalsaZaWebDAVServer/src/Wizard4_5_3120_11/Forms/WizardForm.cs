@@ -251,10 +251,9 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
             {
                 Assembly assembly = Assembly.LoadFrom(this.Generator.Params.PathToGalsaZaWebDavDll);
                 string version = assembly.GetName().Version.ToString();
-                // Trims trailing zeros and then the dot. For example, 4.5.3120.0 becomes 4.5.3120.
-                // Inner zeros are kept, but a value such as 4.5.3120.10 loses its last zero as
-                // well.
-                version = version.TrimEnd('0').TrimEnd('.');
+                // Drops a zero revision. For example, 4.5.3120.0 becomes 4.5.3120.
+                if (version.EndsWith(".0"))
+                    version = version.Substring(0, version.Length - 2);
                 return version;
             }
         }

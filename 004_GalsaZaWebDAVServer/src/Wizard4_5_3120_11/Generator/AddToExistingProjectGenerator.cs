@@ -307,9 +307,11 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                 }
 
 
-                // The result is ignored. When the project file is read-only and the user refused,
-                // the earlier Web.config check has already returned false.
-                MakeFileWritable(project.GetFullPath(), wasReadOnly);
+                if (!MakeFileWritable(project.GetFullPath(), wasReadOnly))
+                {
+                    LogCantProceedMessageBecaussFileReadonly();
+                    return false;
+                }
 
 
                 // we're going to modify the project template, so it has project's name as namespace for a root folder and all items
@@ -912,7 +914,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
         {
             foreach (string file in fileList)
             {
-                if ((File.GetAttributes(file) &
+                if (File.Exists(file) && (File.GetAttributes(file) &
                                      FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                     wasReadOnly.Add(file);
             }

@@ -160,9 +160,10 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
             if (dte != null)
             {
                 // add new project to VSsln
+                Project newProject = null;
                 try
                 {
-                    dte.Solution.AddFromFile(projectFile, false);
+                    newProject = dte.Solution.AddFromFile(projectFile, false);
                 }
                 catch (COMException)
                 {
@@ -179,9 +180,9 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
 
                 if (Params.Hosting == HostingEnvironment.IISApplicationHandler)
                 {
-                    // Item(1) is the first project in the solution, which is only the new one when
-                    // the solution was newly created.
-                    Project proj = dte.Solution.Projects.Item(1);
+                    // The project just added; after the unsaved-solution fallback, the first
+                    // project in the solution.
+                    Project proj = newProject ?? dte.Solution.Projects.Item(1);
                     // 1 selects the start action for the web application debugger.
                     proj.Properties.Item("WebApplication.DebugStartAction").Value = 1;
                     EnvDTE.ProjectItem webconfigItem = proj.ProjectItems.Item("Web.config");
@@ -223,10 +224,9 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                             break;
                         }
 
-                    // Finding an existing UseVSHostingProcess stops all processing, including any
-                    // later Debug groups.
+                    // A group that already has UseVSHostingProcess gets no second one.
                     if (!create)
-                        break;
+                        continue;
 
                     XmlElement useVSHostingProcessEl = xdoc.CreateElement("UseVSHostingProcess",
                             "http://schemas.microsoft.com/developer/msbuild/2003");
@@ -304,8 +304,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                         if (lineOfText.Equals("Global"))
                         {
                             // The last {..} in the ProjectTypeGuids line is used as the project
-                            // type GUID. If that line is missing, DetectProjGuid returns null and
-                            // Replace throws.
+                            // type GUID; without that line the project is a C# project.
                             string part = projPart.Replace("[PROJECT-GUID]", DetectProjGuid(projectFile));
                             part = part.Replace("[PROJ-NAME]", projName);
                             part = part.Replace("[PROJ-PATH]", GetShortPath(solutionFile, projectFile));
@@ -350,7 +349,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                 }
             }
 
-            return null;
+            return "FAE04EC0-301F-11D3-BF4B-00C04F79EFBC";
         }
 
         private string oneFolderHigher(string folder, string solutName)
