@@ -140,6 +140,17 @@ namespace GalsaZa.WebDAV.Server.Tests
         }
 
         [Fact]
+        public void AnOwinProjectWithoutItsStartupFilesStillGetsTheServer()
+        {
+            IHostDte dte = VisualStudio.NewDte("12.0");
+            WizardForm form = NewWizard(NewWebApplication(dte, "System.Web", "Microsoft.Owin"));
+
+            var messages = ClickThrough(form);
+
+            Assert.True(EnvDTE.wizardResult.wizardResultSuccess == form.Result, string.Join(" | ", messages));
+        }
+
+        [Fact]
         public void DisabledAuthenticationOptionsAreNotApplied()
         {
             var prms = new GalsaZa.WebDav.Server.SampleGenerator4_5_3120.ProcessingParams { ACL = true, ProjectRootFolder = output };
