@@ -76,18 +76,20 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                 {
                     // File.Copy without overwrite throws if the output already holds this file,
                     // which aborts generation.
-                    File.Copy(file, Path.Combine(processingParams.OutputDir, processingParams.ProjectName + ".csproj"));
-                    FilesGenerated.Add(processingParams.ProjectName + ".csproj", Path.Combine(processingParams.OutputDir, processingParams.ProjectName + ".csproj"));
+                    string projectFile = Path.Combine(processingParams.OutputDir, processingParams.ProjectName + ".csproj");
+                    File.Copy(file, projectFile);
+                    FilesGenerated.Add(processingParams.ProjectName + ".csproj", projectFile);
                     continue;
                 }
 
                 if (Path.GetExtension(file) == ".sql")
                 {
                     // SQL scripts are copied unchanged, keeping their relative path.
-                    string dstFileName = Path.Combine(processingParams.OutputDir, file.Substring(modelPath.Length).Trim('\\', '/'));
+                    string relativeFileName = file.Substring(modelPath.Length).Trim('\\', '/');
+                    string dstFileName = Path.Combine(processingParams.OutputDir, relativeFileName);
                     Directory.CreateDirectory(Path.GetDirectoryName(dstFileName));
                     File.Copy(file, dstFileName);
-                    FilesGenerated.Add(file.Substring(modelPath.Length).Trim('\\', '/'), dstFileName);
+                    FilesGenerated.Add(relativeFileName, dstFileName);
                     continue;
                 }
 
