@@ -11,6 +11,6 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
         /// Same value as the command set GUID string, so menu commands built from this Guid match
         /// the command table's command set.
         /// </summary>
-        public static readonly Guid guidWizardPackage2010Project = new Guid("1568e8a4-8cf2-467b-afa8-6e86b511af0b");
+        public static readonly Guid guidWizardPackage2010Project = new Guid(guidVSPackage2012CmdSetString);
     };
 }

@@ -239,7 +239,7 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
                     return;
                 }
 
-                string systemPath;
+                string wizardPath;
                 // The wizard folder is picked from the editor version in the registry root name,
                 // for example "14.0" gives InstallPath plus "v5.1.3321\VSWizard14".
                 using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\GalsaZa\WebDAV Server Engine .NET"))
@@ -247,15 +247,15 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
                     // regKey is null when the HKLM key is missing; the resulting exception is
                     // caught below and shown.
                     if (ApplicationRegistryRoot.Name.IndexOf("15.0") != -1)
-                        systemPath = (string)regKey.GetValue("InstallPath") + "v5.1.3321\\VSWizard15";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v5.1.3321\\VSWizard15";
                     else if (ApplicationRegistryRoot.Name.IndexOf("14.0") != -1)
-                        systemPath = (string)regKey.GetValue("InstallPath") + "v5.1.3321\\VSWizard14";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v5.1.3321\\VSWizard14";
                     else if (ApplicationRegistryRoot.Name.IndexOf("12.0") != -1)
-                        systemPath = (string)regKey.GetValue("InstallPath") + "v5.1.3321\\VSWizard12";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v5.1.3321\\VSWizard12";
                     else if (ApplicationRegistryRoot.Name.IndexOf("11.0") != -1)
-                        systemPath = (string)regKey.GetValue("InstallPath") + "v5.1.3321\\VSWizard11";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v5.1.3321\\VSWizard11";
                     else
-                        systemPath = (string)regKey.GetValue("5.1.3321");
+                        wizardPath = (string)regKey.GetValue("5.1.3321");
                 }
                 //For now, in each build of this package we register wizards as one assembly: GalsaZa.WebDAV.Server.Wizard.dll
                 //To install other versions you need to distribute the same DLL name with different classes inside. 
@@ -263,13 +263,13 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
                 //namespace GalsaZa.WebDAV.Server.Wizard.WebDAVServerImpl
                 //namespace GalsaZa.WebDAV.Server.Wizard.CalDAVCardDAVServerImpl
                 //As a result the same assembly name can contain not only classes for one WebDAV Server Engine install, but for the different installs
-                if (systemPath == null)
+                if (wizardPath == null)
                 {
                     MessageBox.Show("Registry record cannot be found: HKLM\\SOFTWARE\\GalsaZa\\WebDAV Server Engine .NET key: 5.1.3321" + Environment.NewLine + "Please reinstall.", "GalsaZa WebDAV Wizard");
                     return;
                 }
-                string currentAssemblyPath = @System.IO.Path.Combine(systemPath, @"bin\GalsaZa.WebDAV.Server.Wizard.dll");
-                if (!File.Exists(currentAssemblyPath))
+                string wizardAssemblyPath = Path.Combine(wizardPath, @"bin\GalsaZa.WebDAV.Server.Wizard.dll");
+                if (!File.Exists(wizardAssemblyPath))
                 {
                     MessageBox.Show("Probably GalsaZa WebDAV Server Engine v5.1.3321 was uninstalled. Please, uninstall this package from your Visual Studio TOOLS -> Extensions and Updates menu.",
                                     "GalsaZa WebDAV Server Engine v5.1.3321");
@@ -277,8 +277,8 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
                 }
                 // Every type in the wizard assembly whose name starts with the wizard namespace
                 // and ends in "Connect" is run, so one click may run more than one wizard.
-                Assembly currentAssembly = Assembly.LoadFrom(currentAssemblyPath.Replace('\\', Path.DirectorySeparatorChar));
-                Type[] types = currentAssembly.GetTypes();
+                Assembly wizardAssembly = Assembly.LoadFrom(wizardAssemblyPath.Replace('\\', Path.DirectorySeparatorChar));
+                Type[] types = wizardAssembly.GetTypes();
                 foreach (Type t in types)
                 {
                     if (t.FullName.StartsWith("GalsaZa.WebDAV.Server.Wizard") && t.FullName.EndsWith("Connect"))
@@ -409,7 +409,7 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
             {
                 // Set to false once System.Web or System.Web.Mvc is referenced; only then can the
                 // server be added.
-                bool webExist = true;
+                bool webReferenceMissing = true;
                 VSProject vsproj = (VSProject)project.Object;
                 foreach (Reference reference in vsproj.References)
                 {
@@ -420,10 +420,10 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3321
                     }
                     if ((reference.Name == "System.Web") || (reference.Name == "System.Web.Mvc"))
                     {
-                        webExist = false;
+                        webReferenceMissing = false;
                     }
                 }
-                if (!webExist)
+                if (!webReferenceMissing)
                     return ProjectStatus.WebDavCanBeAdded;
             }
             return ProjectStatus.WrongProjectType;
