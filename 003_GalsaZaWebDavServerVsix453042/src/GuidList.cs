@@ -11,6 +11,6 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
         /// The command set GUID must match guidVSPackage2012CmdSetString, since both menu commands
         /// are registered under it.
         /// </summary>
-        public static readonly Guid guidWizardPackage2010Project = new Guid("bfaf172e-31c4-4789-9ab9-749c3959723f");
+        public static readonly Guid guidWizardPackage2010Project = new Guid(guidVSPackage2012CmdSetString);
     };
 }

@@ -93,36 +93,36 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
             // Keeps the first 15 characters, which both command captions share, so one prefix
             // matches either entry. Captions shorter than 15 characters would throw.
             startOfCaption = commandText.Remove(15);
-            int commandBarStart = 0;
-            CommandBarControl commandBar = null;
+            int oldIndex = 0;
+            CommandBarControl galsazaControl = null;
 
             foreach (CommandBarControl control in currentBar.Controls)
             {
                 if (control.Caption.Equals(commandText))
                 {
-                    commandBarStart = control.Index;
-                    commandBar = control;
+                    oldIndex = control.Index;
+                    galsazaControl = control;
                     // Index - 1 is 0 when the item is first, which COM collections reject, so this
                     // assumes some other control comes before it.
-                    if (commandBar.BeginGroup && IsGalsaZaControl(currentBar.Controls[commandBarStart - 1]))
-                        commandBar.BeginGroup = false;
+                    if (galsazaControl.BeginGroup && IsGalsaZaControl(currentBar.Controls[oldIndex - 1]))
+                        galsazaControl.BeginGroup = false;
                     break;
                 }
             }
 
-            int commandBarEnd = commandBarStart;
+            int newIndex = oldIndex;
             // Walks forward while the next control shares the prefix and sorts before commandText,
             // up to the end of the bar.
-            while (commandBarEnd < currentBar.Controls.Count && IsGalsaZaControl(currentBar.Controls[commandBarEnd + 1]) && commandText.CompareTo(currentBar.Controls[commandBarEnd + 1].Caption) > 0)
+            while (newIndex < currentBar.Controls.Count && IsGalsaZaControl(currentBar.Controls[newIndex + 1]) && commandText.CompareTo(currentBar.Controls[newIndex + 1].Caption) > 0)
             {
-                commandBarEnd++;
+                newIndex++;
             }
 
             // Moves only when the item was found and belongs further down. When it is not found,
             // start and end both stay 0.
-            if (commandBarStart != commandBarEnd)
-                if(commandBar != null)
-                    commandBar.Move(currentBar, commandBarEnd);
+            if (oldIndex != newIndex)
+                if(galsazaControl != null)
+                    galsazaControl.Move(currentBar, newIndex);
 
             // Runs after each sort. After the four calls the registry value is gone, so later
             // loads skip sorting.
@@ -215,39 +215,39 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
                         return;
                 }
 
-                string PathToVSWizard;
-                using (var ith = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\GalsaZa\WebDAV Server Engine .NET"))
+                string wizardPath;
+                using (var regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\GalsaZa\WebDAV Server Engine .NET"))
                 {
                     // Chooses the wizard folder from the Visual Studio registry root version,
                     // which is 14.0, 12.0 or 11.0. Any other root reads the path directly from the
                     // "4.5.3042" value.
                     if (this.ApplicationRegistryRoot.Name.IndexOf("14.0") != -1)
-                        PathToVSWizard = (string)ith.GetValue("InstallPath") + "v4.5.3042\\VSWizard14";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v4.5.3042\\VSWizard14";
                     else if (this.ApplicationRegistryRoot.Name.IndexOf("12.0") != -1)
-                        PathToVSWizard = (string)ith.GetValue("InstallPath") + "v4.5.3042\\VSWizard12";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v4.5.3042\\VSWizard12";
                     else if (this.ApplicationRegistryRoot.Name.IndexOf("11.0") != -1)
-                        PathToVSWizard = (string)ith.GetValue("InstallPath") + "v4.5.3042\\VSWizard11";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v4.5.3042\\VSWizard11";
                     else
-                        PathToVSWizard = (string)ith.GetValue("4.5.3042");
+                        wizardPath = (string)regKey.GetValue("4.5.3042");
                 }
 
-                // If the HKLM key itself is missing, ith is null and the call above throws, which
+                // If the HKLM key itself is missing, regKey is null and the call above throws, which
                 // is caught below; this check only handles a missing value.
-                if (PathToVSWizard == null)
+                if (wizardPath == null)
                 {
                     MessageBox.Show(@"Registry record cannot be found: HKLM\SOFTWARE\GalsaZa\WebDAV Server Engine .NET key: 4.5.3042" + Environment.NewLine + "Please reinstall.", "GalsaZa WebDAV Wizard");
                     return;
                 }
 
-                var VsWizardPath = Path.Combine(PathToVSWizard, "bin\\GalsaZa.WebDAV.Server.Wizard.dll");
+                var wizardAssemblyPath = Path.Combine(wizardPath, "bin\\GalsaZa.WebDAV.Server.Wizard.dll");
 
-                if (!File.Exists(VsWizardPath))
+                if (!File.Exists(wizardAssemblyPath))
                 {
                     MessageBox.Show("Probably GalsaZa WebDAV Server Engine v4.5.3042 was uninstalled. Please, uninstall this package from your Visual Studio TOOLS -> Extensions and Updates menu.", "GalsaZa WebDAV Server Engine v4.5.3042");
                     return;
                 }
 
-                Assembly wizardAssembly = Assembly.LoadFrom(VsWizardPath.Replace('\\', Path.DirectorySeparatorChar));
+                Assembly wizardAssembly = Assembly.LoadFrom(wizardAssemblyPath.Replace('\\', Path.DirectorySeparatorChar));
                 Type[] assemblyTypes = wizardAssembly.GetTypes();
                 //now call the right method
                 foreach (Type t in assemblyTypes)
@@ -267,10 +267,10 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
 
         private void RunMethod(Type t, string methodName, int commandId)
         {
-            MethodInfo myMeth = t.GetMethod(methodName);
-            object instance = (object)Activator.CreateInstance(t);
+            MethodInfo method = t.GetMethod(methodName);
+            object instance = Activator.CreateInstance(t);
             // Any command id other than the WebDAV one is passed as the CalDAV/CardDAV action.
-            myMeth.Invoke(instance, new object[] { GetGlobalService(typeof(DTE)) as DTE2,
+            method.Invoke(instance, new object[] { GetGlobalService(typeof(DTE)) as DTE2,
                                                    commandId == (int)PkgCmdIDList.AddGalsaZaWebDAVServerImpl ? "AddGalsaZaWebDAVServerImpl" : "AddGalsaZaCalDAVCardDAVServerImpl"});
         }
 
@@ -372,7 +372,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
                 {
                     // The flag is cleared when System.Web or System.Web.Mvc is referenced, so
                     // false here means the project is a web project.
-                    bool HasNeededReferences = true;
+                    bool webReferenceMissing = true;
                     var currentVSProject = (VSProject)project.Object;
                     foreach (Reference asmRef in currentVSProject.References)
                     {
@@ -382,10 +382,10 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3042
                         }
                         else if (asmRef.Name == "System.Web" || asmRef.Name == "System.Web.Mvc")
                         {
-                            HasNeededReferences = false;
+                            webReferenceMissing = false;
                         }
                     }
-                    if (!HasNeededReferences)
+                    if (!webReferenceMissing)
                         return ProjectStatus.WebDavCanBeAdded;
                 }
                 return ProjectStatus.WrongProjectType;
