@@ -16,6 +16,6 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
 
         // WizardPackage2010 project.
         public static readonly Guid guidWizardPackage2010Project =
-            new Guid("509131a3-c363-4295-90f5-0864a022ca00");
+            new Guid(guidVSPackage2012CmdSetString);
     };
 }

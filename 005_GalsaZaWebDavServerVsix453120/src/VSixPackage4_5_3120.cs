@@ -30,7 +30,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
     [InstalledProductRegistration("#110", "#112", "4.5.3120", IconResourceID = 400)]
     // This attribute is needed to let the shell know that this package exposes some menus.
     [ProvideMenuResource("Menus.ctmenu", 1)]
-    [Guid("3b3b52f0-9eba-4ea7-a770-5f94716791ba")]
+    [Guid(GuidList.guidVSPackage2012PkgString)]
     [ProvideAutoLoad("{f1536ef8-92ec-443c-9ed7-fdadf150da82}")]
     public sealed class VSixPackage4_5_3120 : Package
     {
@@ -122,29 +122,29 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
             // and these become the prefix for recognising related items.
             startOfCaption = commandText.Remove(15);
             // Stays 0 if no caption matches; the walk below then starts from index 0.
-            int currntItemIndex = 0;
+            int currentItemIndex = 0;
             CommandBarControl currentControl = null;
             foreach (CommandBarControl control in projectMenu.Controls)
             {
                 if (control.Caption.Equals(commandText))
                 {
-                    currntItemIndex = control.Index;
+                    currentItemIndex = control.Index;
                     currentControl = control;
                     // A separator between two of this package's own items is dropped so the group
                     // stays contiguous.
-                    if (currentControl.BeginGroup && IsGalsaZaControl(projectMenu.Controls[currntItemIndex - 1]))
+                    if (currentControl.BeginGroup && IsGalsaZaControl(projectMenu.Controls[currentItemIndex - 1]))
                         currentControl.BeginGroup = false;
                     break;
                 }
             }
-            int newItemIndex = currntItemIndex;
+            int newItemIndex = currentItemIndex;
             // Controls are 1-based; the loop stops at the first neighbour that is not ours or
             // sorts at or after commandText.
             while (newItemIndex < projectMenu.Controls.Count && IsGalsaZaControl(projectMenu.Controls[newItemIndex + 1]) && commandText.CompareTo(projectMenu.Controls[newItemIndex + 1].Caption) > 0)
             {
                 newItemIndex++;
             }
-            if (currntItemIndex != newItemIndex)
+            if (currentItemIndex != newItemIndex)
                 if (currentControl != null) currentControl.Move(projectMenu, newItemIndex);
             // Deletes the marker value after each call, so in Initialize only the first
             // SortCurrentItem call sees it; the remaining calls still run because the check
@@ -176,11 +176,11 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
         /// </summary>
         private static bool IsConfiguredDuringFirstRun(string dteversion)
         {
-            using (RegistryKey regversionkey = Registry.CurrentUser.OpenSubKey(regVersionKey))
+            using (RegistryKey versionKey = Registry.CurrentUser.OpenSubKey(regVersionKey))
             {
                 // A missing key means no marker was written, which counts as already configured.
-                if (regversionkey == null) return true;
-                return regversionkey.GetValue(dteversion) == null;
+                if (versionKey == null) return true;
+                return versionKey.GetValue(dteversion) == null;
             }
         }
         
@@ -193,28 +193,28 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
             bool deleteKey = false;
             // CreateSubKey opens or creates the key, so it can briefly create an empty key that is
             // then deleted below.
-            using (RegistryKey regversionkey = Registry.CurrentUser.CreateSubKey(regVersionKey))
+            using (RegistryKey versionKey = Registry.CurrentUser.CreateSubKey(regVersionKey))
             {
-                if (regversionkey != null)
+                if (versionKey != null)
                 {
-                    if (regversionkey.GetValue(dteversion) != null)
-                        regversionkey.DeleteValue(dteversion);
+                    if (versionKey.GetValue(dteversion) != null)
+                        versionKey.DeleteValue(dteversion);
                     // Deleting the key is done after this handle is disposed, since the key is
                     // removed through its parent.
-                    deleteKey = regversionkey.GetValueNames().Length == 0;
+                    deleteKey = versionKey.GetValueNames().Length == 0;
                 }
             }
             if (deleteKey)
             {
-                var lastIndexOFSlash = regVersionKey.LastIndexOf('\\');
+                var lastIndexOfSlash = regVersionKey.LastIndexOf('\\');
                 // Splits the key into its parent, "SOFTWARE\GalsaZa\WebDAV Server Engine .NET", and
                 // its leaf, "4.5.3120".
-                string parentKeyName = regVersionKey.Remove(lastIndexOFSlash);
-                string currentKeyName = regVersionKey.Substring(lastIndexOFSlash + 1);
-                using (RegistryKey regversionkey = Registry.CurrentUser.OpenSubKey(parentKeyName,true))
+                string parentKeyName = regVersionKey.Remove(lastIndexOfSlash);
+                string currentKeyName = regVersionKey.Substring(lastIndexOfSlash + 1);
+                using (RegistryKey parentKey = Registry.CurrentUser.OpenSubKey(parentKeyName,true))
                 {
-                    if (regversionkey != null)
-                        regversionkey.DeleteSubKey(currentKeyName);
+                    if (parentKey != null)
+                        parentKey.DeleteSubKey(currentKeyName);
                 }
             }
         }
@@ -237,10 +237,10 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
             {
                 // Rechecks the project on click because the state may have changed since the menu
                 // was shown.
-                ProjectStatus pstatus = WebDavCanBeAdded();
-                if (pstatus != ProjectStatus.WebDavCanBeAdded)
+                ProjectStatus projectStatus = WebDavCanBeAdded();
+                if (projectStatus != ProjectStatus.WebDavCanBeAdded)
                 {
-                    switch (pstatus)
+                    switch (projectStatus)
                     {
                         case ProjectStatus.WebDavAlreadyAdded:
                             System.Windows.Forms.MessageBox.Show("WebDAV server implementation cannot be added to this project because it was already added.", "GalsaZa WebDAV Server Engine v" + regVersionKey.Substring(regVersionKey.LastIndexOf('\\') + 1));
@@ -288,8 +288,8 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
                 }
                 // LoadFrom locks the DLL for the rest of the Visual Studio session.
                 Assembly wizardAssembly = Assembly.LoadFrom(webDavWizardDllPath.Replace('\\', Path.DirectorySeparatorChar));
-                Type[] tt = wizardAssembly.GetTypes();
-                foreach (Type t in tt)
+                Type[] types = wizardAssembly.GetTypes();
+                foreach (Type t in types)
                 {
                     // Every type whose full name matches is created and invoked, so more than one
                     // match runs the wizard more than once.
@@ -343,11 +343,11 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
                 activeSolutionProjects = dte.Solution.SolutionBuild.StartupProjects as Array;
                 if (activeSolutionProjects == null || activeSolutionProjects.Length == 0)
                 {
-                    Projects l = dte.Solution.Projects;
-                    if (l == null || l.Count == 0)
+                    Projects projects = dte.Solution.Projects;
+                    if (projects == null || projects.Count == 0)
                         return null;
                     // Projects.Item is indexed from 1 in EnvDTE: the first project.
-                    return l.Item(1);
+                    return projects.Item(1);
                 }
             }
             return activeSolutionProjects.GetValue(0) as Project ?? dte.Solution.Item(activeSolutionProjects.GetValue(0)); 
@@ -405,9 +405,9 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
                     // WrongProjectType.
                     if (project.Kind == "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}") //Supported project kind
                     {
-                        // "asp" stays true unless System.Web or System.Web.Mvc is referenced; only
-                        // a project with one of those references can get the server.
-                        bool asp = true;
+                        // The flag stays true unless System.Web or System.Web.Mvc is referenced; only a
+                        // project with one of those references can get the server.
+                        bool webReferenceMissing = true;
                         VSProject projInfo = (VSProject)project.Object;
                         foreach (Reference item in projInfo.References)
                         {
@@ -419,10 +419,10 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3120
                             }
                             if (item.Name == "System.Web" || item.Name == "System.Web.Mvc")
                             {
-                                asp = false;
+                                webReferenceMissing = false;
                             }
                         }
-                        if (!asp)
+                        if (!webReferenceMissing)
                             return ProjectStatus.WebDavCanBeAdded;
                     }
                 }
