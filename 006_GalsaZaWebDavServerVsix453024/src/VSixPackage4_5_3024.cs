@@ -149,12 +149,12 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
         static void RemoveExtraSeparators(CommandBar projectMenu)
         {
             CommandBarControl control;
-            for (int controlCount = 1; controlCount <= projectMenu.Controls.Count; controlCount++)
+            for (int itemIndex = 1; itemIndex <= projectMenu.Controls.Count; itemIndex++)
             {
-                control = projectMenu.Controls[controlCount];
+                control = projectMenu.Controls[itemIndex];
                 if (control.BeginGroup && IsGalsaZaControl(control))
                 {
-                    if (IsGalsaZaControl(projectMenu.Controls[controlCount - 1]))
+                    if (IsGalsaZaControl(projectMenu.Controls[itemIndex - 1]))
                     {
                         control.BeginGroup = false;
                     }
@@ -185,7 +185,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
         /// </summary>
         static void SetMenuWasCustomized(string dteversion)
         {
-			bool isDefaultVersionKey = false;
+			bool isVersionKeyEmpty = false;
 			using (RegistryKey regKey = Registry.CurrentUser.CreateSubKey(regVersionKey))
 			{
 				if (regKey != null)
@@ -194,11 +194,11 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
 						regKey.DeleteValue(dteversion);
 					// Only an empty key is removed; markers for other Visual Studio versions keep
 					// the key in place.
-					isDefaultVersionKey = regKey.GetValueNames().Length == 0;
+					isVersionKeyEmpty = regKey.GetValueNames().Length == 0;
 				}
 			}
 
-			if (isDefaultVersionKey)
+			if (isVersionKeyEmpty)
 			{
 			    int indLast = regVersionKey.LastIndexOf('\\');
 				string strParentReg = regVersionKey.Remove(indLast);// SOFTWARE\GalsaZa\WebDAV Server Engine .NET
@@ -241,7 +241,7 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
                 }
 
                 // Get current Visual Studio path for current version configuration from registry.
-                string visualStudiopath;
+                string wizardPath;
                 // If the HKLM key is missing, regKey is null and GetValue throws; the outer catch
                 // then shows the exception.
                 using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\GalsaZa\WebDAV Server Engine .NET"))
@@ -250,22 +250,22 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
                     // Studio: 14.0, 12.0 or 11.0 map to VSWizard14/12/11, anything else reads a
                     // value named after the engine version.
                     if (this.ApplicationRegistryRoot.Name.IndexOf("14.0") != -1)
-                        visualStudiopath = (string)regKey.GetValue("InstallPath") + "v4.5.3024\\VSWizard14";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v4.5.3024\\VSWizard14";
                     else if (this.ApplicationRegistryRoot.Name.IndexOf("12.0") != -1)
-                        visualStudiopath = (string)regKey.GetValue("InstallPath") + "v4.5.3024\\VSWizard12";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v4.5.3024\\VSWizard12";
                     else if (this.ApplicationRegistryRoot.Name.IndexOf("11.0") != -1)
-                        visualStudiopath = (string)regKey.GetValue("InstallPath") + "v4.5.3024\\VSWizard11";
+                        wizardPath = (string)regKey.GetValue("InstallPath") + "v4.5.3024\\VSWizard11";
                     else
-                        visualStudiopath = (string)regKey.GetValue("4.5.3024");
+                        wizardPath = (string)regKey.GetValue("4.5.3024");
                 }
 
-                if (visualStudiopath == null)
+                if (wizardPath == null)
                 {
                     MessageBox.Show("Registry record cannot be found: " + @"HKLM\SOFTWARE\GalsaZa\WebDAV Server Engine .NET" + " key: " + "4.5.3024" + Environment.NewLine + "Please reinstall.", "GalsaZa WebDAV Wizard");
                     return;
                 }
 
-                string path = Path.Combine(visualStudiopath, @"bin\GalsaZa.WebDAV.Server.Wizard.dll");
+                string path = Path.Combine(wizardPath, @"bin\GalsaZa.WebDAV.Server.Wizard.dll");
 
                 if (!File.Exists(path))
                 {
@@ -274,8 +274,8 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
                 }
 
                 // Load .dll from file
-                Assembly nAssembly = Assembly.LoadFrom(path.Replace('\\', Path.DirectorySeparatorChar));
-                Type[] types = nAssembly.GetTypes();
+                Assembly wizardAssembly = Assembly.LoadFrom(path.Replace('\\', Path.DirectorySeparatorChar));
+                Type[] types = wizardAssembly.GetTypes();
 
                 foreach (Type t in types)
                 {
@@ -293,11 +293,11 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
 
         void RunMethod(Type t, string methodName, int commandId)
         {
-            MethodInfo m = t.GetMethod(methodName);
-            object o = Activator.CreateInstance(t);
-            // 256 is 0x100, the WebDAV command ID; any other ID, including the CalDAV 0x101,
-            // selects the CalDAV/CardDAV wizard.
-            m.Invoke(o, new object[] { GetGlobalService(typeof(DTE)) as DTE2, commandId == 256 ? "AddGalsaZaWebDAVServerImpl" : "AddGalsaZaCalDAVCardDAVServerImpl" });
+            MethodInfo method = t.GetMethod(methodName);
+            object instance = Activator.CreateInstance(t);
+            // Any command ID other than the WebDAV one, including the CalDAV 0x101, selects the
+            // CalDAV/CardDAV wizard.
+            method.Invoke(instance, new object[] { GetGlobalService(typeof(DTE)) as DTE2, commandId == (int)PkgCmdIDList.AddGalsaZaWebDAVServerImpl ? "AddGalsaZaWebDAVServerImpl" : "AddGalsaZaCalDAVCardDAVServerImpl" });
         }
 
         void queryStatusMenuCommand_BeforeQueryStatus(object sender, EventArgs e)
@@ -394,9 +394,9 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
 
             if (project.Kind == "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}") // Web application
             {
-                // The name reads backwards: false means a System.Web or System.Web.Mvc reference
-                // was found, which is what makes a web application eligible.
-                bool isWebOrMvcReferenceFound = true;
+                // False means a System.Web or System.Web.Mvc reference was found, which is what
+                // makes a web application eligible.
+                bool webReferenceMissing = true;
                 VSLangProj.VSProject proj = (VSLangProj.VSProject)project.Object;
 
                 foreach (VSLangProj.Reference item in proj.References)
@@ -409,10 +409,10 @@ namespace GalsaZa.WebDav.Server.Vsix4_5_3024
                     }
                     if (item.Name == "System.Web" || item.Name == "System.Web.Mvc")
                     {
-                        isWebOrMvcReferenceFound = false;
+                        webReferenceMissing = false;
                     }
                 }
-                if (!isWebOrMvcReferenceFound)
+                if (!webReferenceMissing)
                     return ProjectStatus.WebDavCanBeAdded;
             }
             return ProjectStatus.WrongProjectType;
