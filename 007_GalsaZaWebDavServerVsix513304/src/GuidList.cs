@@ -14,6 +14,6 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
         /// <summary>
         /// Same value as the command-set string; both commands are registered under this GUID.
         /// </summary>
-        public static readonly Guid guidWizardPackage2010Project = new Guid("43cf0050-26c6-431f-ac24-de6a61ee21fb");
+        public static readonly Guid guidWizardPackage2010Project = new Guid(guidVSPackage2012CmdSetString);
     };
 }

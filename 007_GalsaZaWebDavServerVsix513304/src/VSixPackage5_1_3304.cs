@@ -72,18 +72,18 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
             {
 
                 // Create the command for the WebDAV server implementation
-                CommandID toolwndCommandID = new CommandID(GuidList.guidWizardPackage2010Project, (int) PkgCmdIDList.AddGalsaZaWebDAVServerImpl);
+                CommandID webDavCommandID = new CommandID(GuidList.guidWizardPackage2010Project, (int) PkgCmdIDList.AddGalsaZaWebDAVServerImpl);
                 // Both commands share one Execute handler and one status handler; the command ID
                 // tells them apart in RunMethod.
-                OleMenuCommand menuToolWin = new OleMenuCommand(MenuItemCallback, toolwndCommandID);
-                menuToolWin.BeforeQueryStatus += new EventHandler(queryStatusMenuCommand_BeforeQueryStatus);
-                mcs.AddCommand( menuToolWin );
+                OleMenuCommand webDavMenuItem = new OleMenuCommand(MenuItemCallback, webDavCommandID);
+                webDavMenuItem.BeforeQueryStatus += new EventHandler(queryStatusMenuCommand_BeforeQueryStatus);
+                mcs.AddCommand( webDavMenuItem );
 
                 // Create the command for the CalDAV/CardDAV server implementation
-                CommandID toolwndCommandID2 = new CommandID(GuidList.guidWizardPackage2010Project, (int) PkgCmdIDList.AddGalsaZaCalDAVCardDAVServerImpl);
-                OleMenuCommand menuToolWin2 = new OleMenuCommand(MenuItemCallback, toolwndCommandID2);
-                menuToolWin2.BeforeQueryStatus += new EventHandler(queryStatusMenuCommand_BeforeQueryStatus);
-                mcs.AddCommand( menuToolWin2 );
+                CommandID calDavCommandID = new CommandID(GuidList.guidWizardPackage2010Project, (int) PkgCmdIDList.AddGalsaZaCalDAVCardDAVServerImpl);
+                OleMenuCommand calDavMenuItem = new OleMenuCommand(MenuItemCallback, calDavCommandID);
+                calDavMenuItem.BeforeQueryStatus += new EventHandler(queryStatusMenuCommand_BeforeQueryStatus);
+                mcs.AddCommand( calDavMenuItem );
                 	
                 try
                 {
@@ -136,18 +136,18 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
                     break;
                 }
 
-            int n = currentIndex;
+            int newIndex = currentIndex;
             // Walks forward while the next control is ours and sorts before commandText, up to the
             // end of the menu.
-            while (n < projectMenu.Controls.Count && IsGalsaZaControl(projectMenu.Controls[n + 1]) && commandText.CompareTo(projectMenu.Controls[n + 1].Caption) > 0)
+            while (newIndex < projectMenu.Controls.Count && IsGalsaZaControl(projectMenu.Controls[newIndex + 1]) && commandText.CompareTo(projectMenu.Controls[newIndex + 1].Caption) > 0)
             {
-                n++;
+                newIndex++;
             }
 
             // The move happens only when a position change is needed and the item was found.
-            if (currentIndex != n)
+            if (currentIndex != newIndex)
                 if (currentItem != null)
-                    currentItem.Move(projectMenu, n);
+                    currentItem.Move(projectMenu, newIndex);
 
             // Clearing the per-version flag here means a later load skips sorting for this
             // version.
@@ -187,16 +187,16 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
         /// </summary>
         private static void SetMenuWasCustomized(string dteversion)
         {
-            bool isRemove = false;
+            bool deleteKey = false;
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(regVersionKey))
                 if (key != null)
                 {
                     if (key.GetValue(dteversion) != null)
                         key.DeleteValue(dteversion);
-                    isRemove = key.GetValueNames().Length == 0;
+                    deleteKey = key.GetValueNames().Length == 0;
                 }
 
-            if (isRemove)
+            if (deleteKey)
             {
                 // Splits the key path, e.g. "...\WebDAV Server Engine .NET" as the parent and
                 // "5.1.3304" as the child, because a subkey can only be deleted from its parent.
@@ -279,10 +279,10 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
                     return;
                 }
 
-                string WizardFilePath = Path.Combine(wizardPath, @"bin\GalsaZa.WebDAV.Server.Wizard.dll");
+                string wizardFilePath = Path.Combine(wizardPath, @"bin\GalsaZa.WebDAV.Server.Wizard.dll");
                 
                 // and call the appropriate one
-                if (!File.Exists(WizardFilePath))
+                if (!File.Exists(wizardFilePath))
                 {
                     System.Windows.Forms.MessageBox.Show("Probably GalsaZa WebDAV Server Engine v5.1.3304 was uninstalled. Please, uninstall this package from your Visual Studio TOOLS -> Extensions and Updates menu.", "GalsaZa WebDAV Server Engine v5.1.3304");
                     return;
@@ -290,10 +290,10 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
 
                 // LoadFrom loads the wizard into the Visual Studio process; its types then run
                 // with full host access.
-                Assembly WizardAssebmly = Assembly.LoadFrom(WizardFilePath.Replace('\\', Path.DirectorySeparatorChar));
+                Assembly wizardAssembly = Assembly.LoadFrom(wizardFilePath.Replace('\\', Path.DirectorySeparatorChar));
 
                 // find connect type
-                Type[] types = WizardAssebmly.GetTypes();
+                Type[] types = wizardAssembly.GetTypes();
                 
                 foreach (Type t in types)
                 {
@@ -319,9 +319,9 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
         /// </summary>
         void RunMethod(Type t, string methodName, int commandId)
         {
-            MethodInfo m = t.GetMethod(methodName);
-            object newobj = System.Activator.CreateInstance(t);
-            m.Invoke(newobj, new object[] { Package.GetGlobalService(typeof(EnvDTE.DTE)) as DTE2, (commandId == PkgCmdIDList.AddGalsaZaWebDAVServerImpl ? "AddGalsaZaWebDAVServerImpl" : "AddGalsaZaCalDAVCardDAVServerImpl") });
+            MethodInfo method = t.GetMethod(methodName);
+            object instance = System.Activator.CreateInstance(t);
+            method.Invoke(instance, new object[] { Package.GetGlobalService(typeof(EnvDTE.DTE)) as DTE2, (commandId == PkgCmdIDList.AddGalsaZaWebDAVServerImpl ? "AddGalsaZaWebDAVServerImpl" : "AddGalsaZaCalDAVCardDAVServerImpl") });
         }
 
         /// <summary>
@@ -432,9 +432,9 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
             }
             else if(project.Kind == VSLangProj.PrjKind.prjKindCSharpProject || project.Kind == VSLangProj.PrjKind.prjKindVBProject)
             { // program works with Web Application
-                // Despite its name, it becomes false once System.Web or System.Web.Mvc is
-                // referenced, and false is what lets the implementation be added.
-                bool webDependentProject = true;
+                // It becomes false once System.Web or System.Web.Mvc is referenced, and false is
+                // what lets the implementation be added.
+                bool webReferenceMissing = true;
                 VSLangProj.VSProject vsproject = (VSLangProj.VSProject)project.Object;
                 // A reference to the core library is reported as already added, even if a web
                 // reference appeared earlier in the list.
@@ -445,9 +445,9 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
                         return ProjectStatus.WebDavAlreadyAdded;
                     }
                     else if(reference.Name == "System.Web" || reference.Name == "System.Web.Mvc")
-                        webDependentProject = false;
+                        webReferenceMissing = false;
                 }
-                if (!webDependentProject)
+                if (!webReferenceMissing)
                     return ProjectStatus.WebDavCanBeAdded;
             }
 
@@ -462,13 +462,13 @@ namespace GalsaZa.WebDav.Server.Vsix5_1_3304
             }
 
             string projectTypeGuidsString = "";
-            object objcts = null;
+            object service = null;
             IVsSolution solution = null;
             IVsHierarchy hierarchy = null;
             IVsAggregatableProject aggregatableProject = null;
             int returnValue = 0;
-            objcts = GetService(proj.DTE, typeof(IVsSolution));
-            solution = (IVsSolution)objcts;
+            service = GetService(proj.DTE, typeof(IVsSolution));
+            solution = (IVsSolution)service;
             returnValue = solution.GetProjectOfUniqueName(proj.UniqueName, out hierarchy);
             // Any failing HRESULT or a non-aggregatable hierarchy leaves the GUID string empty.
             if (returnValue == 0 && hierarchy is IVsAggregatableProject)
