@@ -35,8 +35,8 @@ namespace PrivaTix
 
             // The single argument has the form "installPath@binaryPath"; only the part after the
             // '@' is used for registration.
-            string[] temparr = args[0].Split('@');
-            RegisterWizard(temparr[0], temparr[1]);
+            string[] paths = args[0].Split('@');
+            RegisterWizard(paths[0], paths[1]);
             
             return 0;
             
@@ -160,9 +160,9 @@ namespace PrivaTix
         {
             FileInfo f = new FileInfo(Path.Combine(Environment.GetFolderPath(
                 Environment.SpecialFolder.Personal), "galsaza_install_log.txt"));
-            using (StreamWriter log1 = f.AppendText())
+            using (StreamWriter log = f.AppendText())
             {
-                log1.WriteLine(s);
+                log.WriteLine(s);
             }
         }
     }
