@@ -32,13 +32,13 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
         /// </summary>
         public override void ProcessDirective(string directiveName, IDictionary<string, string> arguments)
         {
-            CodeMemberField model = new CodeMemberField();
+            CodeMemberField paramsField = new CodeMemberField();
             CodeTypeReferenceExpression callContext = new CodeTypeReferenceExpression(typeof(CallContext));
             CodeMethodInvokeExpression logicalGetData = new CodeMethodInvokeExpression(callContext, "LogicalGetData", new CodePrimitiveExpression("Params"));
-            model.Name = "Params";
-            model.Type = new CodeTypeReference(ParamsType);
-            model.Attributes = MemberAttributes.Private;
-            model.InitExpression = new CodeCastExpression(ParamsType, logicalGetData);
+            paramsField.Name = "Params";
+            paramsField.Type = new CodeTypeReference(ParamsType);
+            paramsField.Attributes = MemberAttributes.Private;
+            paramsField.InitExpression = new CodeCastExpression(ParamsType, logicalGetData);
 
             CodeGeneratorOptions options = new CodeGeneratorOptions();
             options.BlankLinesBetweenMembers = true;
@@ -52,7 +52,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
             // GetClassCodeForProcessingRun.
             using (StringWriter sw = new StringWriter(this.codeBuffer, CultureInfo.InvariantCulture))
             {
-                this.codeDomProvider.GenerateCodeFromMember(model, sw, options);
+                this.codeDomProvider.GenerateCodeFromMember(paramsField, sw, options);
             }
         }
 

@@ -164,8 +164,8 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
 
                 if (processingParams.PopulateWithSampleData)
                 {
-                    logMessage($"Populating directory with sample data.");
-                    string path = System.IO.Path.Combine(modelPath, "App_Data\\WebDAV\\Storage");
+                    logMessage("Populating directory with sample data.");
+                    string path = Path.Combine(modelPath, "App_Data\\WebDAV\\Storage");
                     DirectoryInfo source = new DirectoryInfo(path);
                     copyDirectory(source, repoDir);
                 }
@@ -235,8 +235,8 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
             if (host.Errors.HasErrors)
             {
                 StringBuilder errors = new StringBuilder();
-                foreach (System.CodeDom.Compiler.CompilerError er in host.Errors)
-                    errors.AppendLine(er.ToString());
+                foreach (System.CodeDom.Compiler.CompilerError error in host.Errors)
+                    errors.AppendLine(error.ToString());
                 logMessage(string.Format("Errors occurred during processing of template {0}\n {1}", file, errors));
                 throw new Exception("Template generation failed");
             }
@@ -345,7 +345,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
             }
             foreach (FileInfo file in source.GetFiles())
             {
-                file.CopyTo(System.IO.Path.Combine(target.FullName, file.Name), true);
+                file.CopyTo(Path.Combine(target.FullName, file.Name), true);
             }
         }
 
