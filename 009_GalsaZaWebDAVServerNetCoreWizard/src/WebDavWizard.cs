@@ -41,10 +41,10 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard
                 WizardForm wizForm = new WizardForm(WizardType.WebDAVServer);
 
                 // These ContextParams indexes follow the EnvDTE new-project context layout: 1 is
-                // the name, 2 the target folder, 5 the language and 7 the framework version.
+                // the name, 2 the target folder, 5 the solution name and 7 the framework version.
                 string projName = ContextParams[1].ToString();      // Project name
                 string projDir = ContextParams[2].ToString();       // Project target path
-                string projLanguage = ContextParams[5].ToString();  // Project language
+                string solutionName = ContextParams[5].ToString();  // Solution name
                 string frameworkVersion = ContextParams[7].ToString(); // Framework version
 
                 // This is a plain string comparison, not a numeric version comparison.
@@ -58,7 +58,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard
                 wizForm.ProjectFile = System.IO.Path.Combine(projDir, projName + ".csproj");
                 // The generator receives the already validated licence so the project it generates
                 // can embed it.
-                wizForm.Generator = new NewProjectGenerator(Application as DTE, projName, projDir, projLanguage, frameworkVersion, license);
+                wizForm.Generator = new NewProjectGenerator(Application as DTE, projName, projDir, solutionName, frameworkVersion, license);
                 wizForm.ShowDialog();
 
                 retval = wizForm.Result;

@@ -12,7 +12,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
         /// Keyed by label name; every label created here has the same default name, so each call
         /// overwrites the one entry.
         /// </summary>
-        static Dictionary<string, string> rbTexts = new Dictionary<string, string>(4);
+        static Dictionary<string, string> labelTexts = new Dictionary<string, string>(4);
         static MessageBoxIcon iconType;
         static Label label;
         static Form form;
@@ -46,7 +46,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
             form.Controls.Add(label);
             form.Controls.Add(okButton);
 
-            form.Paint += new PaintEventHandler(iconPictureBox_Paint);
+            form.Paint += new PaintEventHandler(form_Paint);
 
             okButton.Text = "OK";
             okButton.Width = 85;
@@ -65,7 +65,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
             label.Text = string.Empty;
 
             // The label's own Text stays empty so that only label_Paint draws the message.
-            rbTexts[label.Name] = text;
+            labelTexts[label.Name] = text;
             label.Paint += new PaintEventHandler(label_Paint);
 
             SetUrlTarget(label, text);
@@ -108,7 +108,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
             DrawUrlText(e.Graphics, label);
         }
 
-        static void iconPictureBox_Paint(object sender, PaintEventArgs e)
+        static void form_Paint(object sender, PaintEventArgs e)
         {
             // The icon sits at a fixed spot left of the label, which starts at x = 70.
             int x = 25;
@@ -126,17 +126,17 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
         static void DrawUrlText(Graphics g, Control control)
         {
             Font font = control.Font;
-            Font url = new Font(font, FontStyle.Underline);
+            Font urlFont = new Font(font, FontStyle.Underline);
             Brush brush = control.Enabled ? SystemBrushes.FromSystemColor(control.ForeColor) : SystemBrushes.GrayText;
             Brush urlBrush = SystemBrushes.HotTrack;
             float top = 2;
 
-            string sbtxt = rbTexts[control.Name];
-            sbtxt = " " + sbtxt + " ";
+            string text = labelTexts[control.Name];
+            text = " " + text + " ";
 
             List<int> wordsIndexes = new List<int>();
-            for (int i = 0; i < sbtxt.Length; i++)
-                if (sbtxt[i] == ' ')
+            for (int i = 0; i < text.Length; i++)
+                if (text[i] == ' ')
                     wordsIndexes.Add(i);
 
             int wordsOriginIdx = 0;
@@ -146,7 +146,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
                 for (int i = wordsOriginIdx; i < wordsIndexes.Count - 1; i++)
                 {
                     // Measure word width.
-                    float wordSize = g.MeasureString(sbtxt.Substring(wordsIndexes[i], wordsIndexes[i + 1] - wordsIndexes[i]), font).Width;
+                    float wordSize = g.MeasureString(text.Substring(wordsIndexes[i], wordsIndexes[i + 1] - wordsIndexes[i]), font).Width;
                     // The left > 0 test always places at least one word per line, so a word wider
                     // than the label is drawn overflowing instead of looping forever.
                     if ((left + wordSize) > control.Width && left > 0) // If the word does not fit into the rest of the line, wrap text around.
@@ -159,24 +159,24 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Registrati
                         wordsOriginIdx = i + 1;
                         // The substring starts after the leading space and includes the trailing
                         // one, which keeps the measured width and the printed text in step.
-                        string word = sbtxt.Substring(wordsIndexes[i] + 1, wordsIndexes[i + 1] - wordsIndexes[i]);
-                        Print(g, word, url, font, urlBrush, brush, left, top);
+                        string word = text.Substring(wordsIndexes[i] + 1, wordsIndexes[i + 1] - wordsIndexes[i]);
+                        Print(g, word, urlFont, font, urlBrush, brush, left, top);
                         left += wordSize;
                     }
                 }
                 // The outer loop advances one line height per pass until every word has been
                 // printed.
-                top += (float)font.GetHeight();
+                top += font.GetHeight();
 
             } while (wordsOriginIdx < wordsIndexes.Count - 1);
-            url.Dispose();
+            urlFont.Dispose();
         }
 
-        private static void Print(Graphics g, string sbstr, Font url, Font font, Brush urlBrush, Brush brush, float l, float t)
+        private static void Print(Graphics g, string text, Font urlFont, Font font, Brush urlBrush, Brush brush, float left, float top)
         {
-            bool isUrl = sbstr.StartsWith("http://");
+            bool isUrl = text.StartsWith("http://");
             g.TextRenderingHint = TextRenderingHint.SystemDefault;
-            g.DrawString(sbstr, isUrl ? url : font, isUrl ? urlBrush : brush, l, t);
+            g.DrawString(text, isUrl ? urlFont : font, isUrl ? urlBrush : brush, left, top);
         }
 
     }
