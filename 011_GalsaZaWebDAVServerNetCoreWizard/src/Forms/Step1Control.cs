@@ -127,7 +127,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             return true;
         }
 
-        private void rbLeaveBlank_CheckedChanged(object sender, EventArgs e)
+        private void rbStorage_CheckedChanged(object sender, EventArgs e)
         {
             // The path controls are usable only for file-system storage; both radio buttons share
             // this handler.
@@ -164,13 +164,13 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
         {
             // The label is shown up front with empty text, and each failure below fills it in; it
             // is hidden again only when every check passes.
-            var trimedText = tbFileStorageLocation.Text.Trim();
+            var trimmedText = tbFileStorageLocation.Text.Trim();
             lblPathError.Visible = true;
             lblPathError.Text = string.Empty;
             errorProvider.SetIconAlignment(tbFileStorageLocation, ErrorIconAlignment.MiddleLeft);
 
             // Shorter than two characters cannot be a rooted drive path such as "C:".
-            if (string.IsNullOrEmpty(trimedText) || trimedText.Length < 2)
+            if (string.IsNullOrEmpty(trimmedText) || trimmedText.Length < 2)
             {
                 lblPathError.Text = RS.SpecifyFolder;
                 errorProvider.SetError(tbFileStorageLocation, RS.SpecifyFolder);
@@ -180,7 +180,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             // The backslash is allowed because it separates folders. The search starts at index 2
             // so the colon in a drive prefix like "C:" is not flagged.
             char[] invalidChars = Path.GetInvalidFileNameChars().Except(new char[] { '\\' }).ToArray();
-            if (trimedText.IndexOfAny(invalidChars, 2) > 0)
+            if (trimmedText.IndexOfAny(invalidChars, 2) > 0)
             {
                 // Only characters above 40 are listed in the message, so control characters are
                 // not shown to the user.
@@ -191,7 +191,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                 return false;
             }
 
-            if (!Path.IsPathRooted(trimedText))
+            if (!Path.IsPathRooted(trimmedText))
             {
                 lblPathError.Text = RS.ErrorPathRelative;
                 errorProvider.SetError(tbFileStorageLocation, RS.ErrorPathRelative);
@@ -202,7 +202,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             // consent. No is the default button.
             if (cbPopulateWithSampleData.Checked)
             {
-                if (Directory.Exists(trimedText) && Directory.GetFileSystemEntries(trimedText).Length != 0)
+                if (Directory.Exists(trimmedText) && Directory.GetFileSystemEntries(trimmedText).Length != 0)
                 {
                     var retVal = MessageBox.Show(RS.WarningFileStorageLocationNotEmpty,
                         FindForm().Text, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
@@ -217,7 +217,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             try
             {
                 // Alternate data streams used for metadata need an NTFS volume.
-                if (!IsNtfsDiskType(trimedText))
+                if (!IsNtfsDiskType(trimmedText))
                 {
                     lblPathError.Text = RS.NtfsRequired;
                     errorProvider.SetError(tbFileStorageLocation, RS.NtfsRequired);
@@ -290,7 +290,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                 "files below.";
             this.rbStoreInNtfs.TextAlign = System.Drawing.ContentAlignment.TopLeft;
             this.rbStoreInNtfs.UseVisualStyleBackColor = true;
-            this.rbStoreInNtfs.CheckedChanged += new System.EventHandler(this.rbLeaveBlank_CheckedChanged);
+            this.rbStoreInNtfs.CheckedChanged += new System.EventHandler(this.rbStorage_CheckedChanged);
             // 
             // rbStoreInDataBase
             // 
@@ -301,7 +301,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             this.rbStoreInDataBase.TabIndex = 3;
             this.rbStoreInDataBase.Text = "Store files and metadata in Microsoft SQL database.";
             this.rbStoreInDataBase.UseVisualStyleBackColor = true;
-            this.rbStoreInDataBase.CheckedChanged += new System.EventHandler(this.rbLeaveBlank_CheckedChanged);
+            this.rbStoreInDataBase.CheckedChanged += new System.EventHandler(this.rbStorage_CheckedChanged);
             // 
             // lblFileStorage
             // 

@@ -24,10 +24,8 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
             InitializeComponents();
             this.pParams = processingParams;
             rbTexts.Add(rbAnonymous.Name, rbAnonymous.Text);
-            string basicText = rbBasic.Text;
-            string digestText = rbDigest.Text;
-            rbTexts.Add(rbBasic.Name, basicText);
-            rbTexts.Add(rbDigest.Name, digestText);
+            rbTexts.Add(rbBasic.Name, rbBasic.Text);
+            rbTexts.Add(rbDigest.Name, rbDigest.Text);
             
             rbAnonymous.Text = string.Empty;
             rbBasic.Text = string.Empty;
@@ -99,11 +97,11 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
 
             for (int i = 0; i < text.Length; i++)
                 if (text[i] == ' ') posOfSpace.Add(i);
-            int beginOfString = -1;
+            int lastWord = -1;
             int endOfString = 0;
             do
             {
-                int firstWord = beginOfString + 1;
+                int firstWord = lastWord + 1;
                 for (int i = firstWord; i < posOfSpace.Count; i++)
                 {
                     float width = g.MeasureString(text.Substring(endOfString, posOfSpace[i] - endOfString), nfont).Width;
@@ -114,19 +112,19 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                     {
                         // The word that overflows is pushed to the next line by ending at the
                         // previous space; a line holds at least one word.
-                        beginOfString = Math.Max(i - 1, firstWord);
+                        lastWord = Math.Max(i - 1, firstWord);
                         break;
                     }
-                    beginOfString = i;
+                    lastWord = i;
                 }
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
-                g.DrawString(text.Substring(endOfString + 1, posOfSpace[beginOfString] - endOfString), 
+                g.DrawString(text.Substring(endOfString + 1, posOfSpace[lastWord] - endOfString), 
                     nfont, b, offset + 18, gap);
                 offset = 0;
-                endOfString = posOfSpace[beginOfString];
+                endOfString = posOfSpace[lastWord];
                 // Each wrapped line moves down one font line height, starting 2 px from the top.
                 gap += nfont.GetHeight();
-            } while (beginOfString < posOfSpace.Count - 1);
+            } while (lastWord < posOfSpace.Count - 1);
             bfont.Dispose();
         }
 

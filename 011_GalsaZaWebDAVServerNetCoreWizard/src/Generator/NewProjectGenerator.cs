@@ -18,7 +18,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator
         /// Set only when Generate receives a StepFinal view; without a view no message handlers are
         /// attached, so it is never used.
         /// </summary>
-        StepFinal v;
+        StepFinal finalStep;
         readonly string solutionName;
 
         public NewProjectGenerator(DTE dte, string projectName, string projectPath, string solutionName,string targetFramework, string license)
@@ -38,12 +38,12 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator
         /// </summary>
         void RollBackStep(string message)
         {            
-            v.BeginInvoke(new Action<string>(v.Forward), "-" + message);
+            finalStep.BeginInvoke(new Action<string>(finalStep.Forward), "-" + message);
         }
 
         void StepForward(string message)
         {            
-            v.BeginInvoke(new Action<string>(v.Forward), message);
+            finalStep.BeginInvoke(new Action<string>(finalStep.Forward), message);
         }
 
         /// <summary>
@@ -52,22 +52,22 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator
         /// </summary>
         public override bool Generate(object view)
         {
-            GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321.TemplateProcessor tp = new NetCoreSampleGenerator5_1_3321.TemplateProcessor();
+            GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321.TemplateProcessor processor = new NetCoreSampleGenerator5_1_3321.TemplateProcessor();
 
             if (view != null)
             {
-                v = view as GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms.StepFinal;
-                tp.OnMessage += StepForward;
-                tp.OnRollback += RollBackStep;
+                finalStep = view as GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms.StepFinal;
+                processor.OnMessage += StepForward;
+                processor.OnRollback += RollBackStep;
             }
             
             try
             {
-                tp.ProcessTemplate(Params);
+                processor.ProcessTemplate(Params);
             }
             catch
             {
-                tp.RollBack();
+                processor.RollBack();
                 throw;
             }
 
@@ -89,9 +89,9 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator
         /// With a named solution the project folder sits inside the solution folder, so the
         /// solution goes one level up.
         /// </summary>
-        private string oneFolderHigher(string folder, string solutName)
+        private string oneFolderHigher(string folder, string solutionName)
         {
-            if (!String.IsNullOrEmpty(solutName))
+            if (!String.IsNullOrEmpty(solutionName))
             {
                 return System.IO.Path.GetDirectoryName(folder);
             }
@@ -103,11 +103,11 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Generator
         /// gives "NetCoreWebDavApplication912.sln" and "MyApp" gives
         /// "NetCoreWebDavApplication9.sln". An empty project name would throw here.
         /// </summary>
-        private string GetSolutionFileName(string solutName, string projectName)
+        private string GetSolutionFileName(string solutionName, string projectName)
         {
-            if (!string.IsNullOrEmpty(solutName))
+            if (!string.IsNullOrEmpty(solutionName))
             {
-                return solutName + ".sln";
+                return solutionName + ".sln";
             }
             if (Char.IsDigit(projectName[projectName.Length - 1]))
             {
