@@ -80,7 +80,7 @@ namespace GalsaZa.WebDAV.Server.Tests
                 return (string)text.GetValue(form);
             // UrlMessageBox draws its text itself and keeps it by the label's name.
             var drawn = (Dictionary<string, string>)typeof(GalsaZa.WebDAV.Server.Wizard.RegistrationWizard.UrlMessageBox)
-                .GetField("rbTexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                .GetField("labelTexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             return string.Join(" ", form.Controls.OfType<Label>().Select(l => drawn.ContainsKey(l.Name) ? drawn[l.Name] : l.Text));
         }
 

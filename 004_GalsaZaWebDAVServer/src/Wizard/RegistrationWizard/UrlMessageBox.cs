@@ -27,7 +27,7 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
         /// Message text keyed by label name, so the paint handler can get it back. Each Show
         /// overwrites the entry.
         /// </summary>
-        private static Dictionary<string, string> rbTexts = new Dictionary<string, string>(4);
+        private static Dictionary<string, string> labelTexts = new Dictionary<string, string>(4);
 
         /// <summary>
         /// Imitates System.Windows.Forms.MessageBox.
@@ -62,7 +62,7 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
             form.Controls.Add(label);
             form.Controls.Add(okButton);
             // Dynamically set drawing and coordinates for button and label.
-            form.Paint += new PaintEventHandler(iconPictureBox_Paint);
+            form.Paint += new PaintEventHandler(form_Paint);
             okButton.Text = "OK";
             okButton.Width = 85;
             // Centers the button and keeps it 10 px above the bottom edge of the 460x160 dialog.
@@ -83,7 +83,7 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
             // The label's own text stays empty because label_Paint draws the message word by word.
             // Setting Text would draw it twice.
             label.Text = string.Empty;
-            rbTexts[label.Name] = text;
+            labelTexts[label.Name] = text;
             // Dynamically attach paint event
             label.Paint += new PaintEventHandler(label_Paint);
             SetUrlTarget(label, text);
@@ -125,7 +125,7 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
             DrawUrlText(e.Graphics, label);
         }
 
-        private static void iconPictureBox_Paint(object sender, PaintEventArgs e)
+        private static void form_Paint(object sender, PaintEventArgs e)
         {
             int x = 25;
             int y = 25;
@@ -157,7 +157,7 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
                 : SystemBrushes.GrayText;
             Brush url_brush = SystemBrushes.HotTrack;
             float y_offset = 2f;
-            string text = rbTexts[control.Name];
+            string text = labelTexts[control.Name];
             // this fictive prefix and postfix will provide correct behaviour of next cycle
             text = ' ' + text + ' '; // prefix or postfix (whatever you like) should consist of one or more ' ' characters.
             List<int> indexes = new List<int>();
@@ -171,24 +171,24 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
             int start = 0;
             do
             {
-                float x_shift_counter = 0f;
+                float x_offset = 0f;
                 for (int i = start; i < indexes.Count - 1; i++)
                 {
                     // Measured width includes the word's leading space.
                     string subString = text.Substring(indexes[i], indexes[i + 1] - indexes[i]);
                     // get the width of the string
-                    float width1 = g.MeasureString(subString, control_font).Width;
+                    float width = g.MeasureString(subString, control_font).Width;
                     // a word that does not fit goes to the next line, unless it is the first one on the line
-                    if (x_shift_counter > 0f && x_shift_counter + width1 > control.Width)
+                    if (x_offset > 0f && x_offset + width > control.Width)
                     {
                         start = i;
                         break;
                     }
                     start = i + 1;
                     // Printed as the word plus its trailing space. Double spaces give empty words.
-                    string to_print = text.Substring(indexes[i] + 1, indexes[i + 1] - indexes[i]);
-                    Print(g, to_print, url_font, control_font, url_brush, control_brush, x_shift_counter, y_offset);
-                    x_shift_counter += width1; // add a width of a current string
+                    string word = text.Substring(indexes[i] + 1, indexes[i + 1] - indexes[i]);
+                    Print(g, word, url_font, control_font, url_brush, control_brush, x_offset, y_offset);
+                    x_offset += width; // add a width of a current string
                 }
                 // Advances one line height after each wrapped line.
                 y_offset += control_font.GetHeight(); // extra shift if string will have to be printed in 2 lines
@@ -197,11 +197,11 @@ namespace GalsaZa.WebDAV.Server.Wizard.RegistrationWizard
         }
 
         // This function will help us draw text
-        private static void Print(Graphics g, string sbstr, Font url, Font font, Brush urlBrush, Brush brush, float l, float t)
+        private static void Print(Graphics g, string text, Font urlFont, Font font, Brush urlBrush, Brush brush, float left, float top)
         {
-            bool isUrl = sbstr.StartsWith("http://");
+            bool isUrl = text.StartsWith("http://");
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
-            g.DrawString(sbstr, isUrl ? url : font, isUrl ? urlBrush : brush, l, t);
+            g.DrawString(text, isUrl ? urlFont : font, isUrl ? urlBrush : brush, left, top);
         }
 
     }
