@@ -96,9 +96,9 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11 {
         /// <summary>
         ///   Looks up a localized string similar to This is Digest Authentication sample code. It allows to authenticate user using Digest authentication..
         /// </summary>
-        public static string DidgestAuthCodePattern {
+        public static string DigestAuthCodePattern {
             get {
-                return ResourceManager.GetString("DidgestAuthCodePattern", resourceCulture);
+                return ResourceManager.GetString("DigestAuthCodePattern", resourceCulture);
             }
         }
         

@@ -36,7 +36,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
 
         private readonly string backupTempFolder;
         private readonly EnvDTE.Project project;
-        private Forms.StepFinal v;
+        private Forms.StepFinal finalStep;
 
         #endregion
         #region Methods
@@ -231,10 +231,10 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
         {
             mvcProject = false;
 
-            bool rendom = false;
+            bool routing = false;
 
             if (webConfigPath != null)
-                rendom = File.ReadAllText(webConfigPath).IndexOf("System.Web.Routing", StringComparison.Ordinal) > 0;
+                routing = File.ReadAllText(webConfigPath).IndexOf("System.Web.Routing", StringComparison.Ordinal) > 0;
 
             var environmentProject = project.Object as VSProject;
             if (environmentProject != null)
@@ -242,21 +242,21 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                 {
                     if (reference.Name == "System.Web.Routing")
                     {
-                        rendom = true;
+                        routing = true;
                     }
                     if (reference.Name == "System.Web.Mvc")
                     {
                         mvcProject = true;
                     }
                 }
-            return rendom;
+            return routing;
         }
         private static string GetTargetFramework(EnvDTE.Project project)
         {
-            string tmp = project.Properties.Item("TargetFrameworkMoniker").Value.ToString();
+            string moniker = project.Properties.Item("TargetFrameworkMoniker").Value.ToString();
             // Keeps the text after "Version=v". For example, ".NETFramework,Version=v4.5" gives
             // "4.5".
-            return tmp.Substring(tmp.IndexOf("Version=v", StringComparison.Ordinal) + "Version=v".Length);
+            return moniker.Substring(moniker.IndexOf("Version=v", StringComparison.Ordinal) + "Version=v".Length);
         }
 
 
@@ -264,11 +264,11 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
         {
             // The "-" prefix marks rollback steps in the final step's list. BeginInvoke posts the
             // update to the UI thread without blocking the generator.
-            v.BeginInvoke(new Action<string>(v.Forward), "-" + message);
+            finalStep.BeginInvoke(new Action<string>(finalStep.Forward), "-" + message);
         }
         private void StepForward(string message)
         {
-            v.BeginInvoke(new Action<string>(v.Forward), message);
+            finalStep.BeginInvoke(new Action<string>(finalStep.Forward), message);
         }
         /// <summary>
         /// Generates files.
@@ -281,7 +281,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
             // restores the files as they were before the wizard ran.
             CreateBackupOfChangingFiles();
             var p = new TemplateProcessor();
-            v = view as Forms.StepFinal;
+            finalStep = view as Forms.StepFinal;
             p.OnMessage += new Action<string>(StepForward);
             p.OnRollback += new Action<string>(RollBackStep);
             p.OnRollbackFinished += RollBackFinished;
@@ -294,7 +294,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
 
                 // Owin files are checked first. A refusal here stops the wizard before Web.config
                 // or the project file are touched.
-                if (!MakeWriatableFilesForOwinAuthentication())
+                if (!MakeWritableFilesForOwinAuthentication())
                 {
                     LogCantProceedMessageBecaussFileReadonly();
                     return false;
@@ -370,12 +370,12 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                         vsProject.References.Add(Params.PathToGalsaZaCollabDll);
                     }
 
-                    bool rendom;
+                    bool mvcProject;
                     // Passing null skips the Web.config scan, so this checks the references alone.
                     // The routing reference is added only when MVC is referenced and routing is
                     // not.
-                    bool withRoutingConfigSection = DetectRouting(null, project, out rendom);
-                    if (!withRoutingConfigSection && rendom)
+                    bool withRoutingConfigSection = DetectRouting(null, project, out mvcProject);
+                    if (!withRoutingConfigSection && mvcProject)
                         vsProject.References.Add("System.Web.Routing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=B03F5F7F11D50A3A");
                     // Digest authentication needs Microsoft.VisualBasic, which web sites get from
                     // the GAC further down.
@@ -500,13 +500,13 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                         {
                             if (Params.IsWebSite)
                             {
-                                var webSitePattern = RS.DidgestAuthCodePattern.Replace("ApplicationUser, ApplicationUserManager,",
+                                var webSitePattern = RS.DigestAuthCodePattern.Replace("ApplicationUser, ApplicationUserManager,",
                                                                       "ApplicationUser, UserManager,");
                                 AddAuthCodeToStartupAuthFile(StartupAuthFilePath, DigestAuthenticationString, webSitePattern);
                             }
                             else
                             {
-                                AddAuthCodeToStartupAuthFile(StartupAuthFilePath, DigestAuthenticationString, RS.DidgestAuthCodePattern);
+                                AddAuthCodeToStartupAuthFile(StartupAuthFilePath, DigestAuthenticationString, RS.DigestAuthCodePattern);
                                 // Only web applications get IdentityModels.cs merged.
                                 MergeIdentityModelsFile();
                             }
@@ -531,7 +531,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                 if (Params.Storage == StorageType.MsSql)
                 {
                     logMessage("Collapsing project tree");
-                    CollapseAllOpenedHierarhyItems(project);
+                    CollapseAllOpenedHierarchyItems(project);
                 }
             }
             catch
@@ -646,7 +646,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                 saveTo.CopyTo(backup.Value, true);
             }
         }
-        private bool MakeWriatableFilesForOwinAuthentication()
+        private bool MakeWritableFilesForOwinAuthentication()
         {
             // With Owin absent, or with membership provider authentication selected, no identity
             // files are modified, so there is nothing to check.
@@ -731,9 +731,9 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
 
                 // Widens the parameter to the two-argument UserManager<ApplicationUser, string>. A
                 // file without the exact text stays the same apart from being rewritten.
-                var forContent = identityModelsContent.Replace("(UserManager<ApplicationUser> manager)",
+                var newContent = identityModelsContent.Replace("(UserManager<ApplicationUser> manager)",
                                                         "(UserManager<ApplicationUser, string> manager)");
-                File.WriteAllText(IdentityModelsFilePath, forContent);
+                File.WriteAllText(IdentityModelsFilePath, newContent);
             }
             else
             {
@@ -747,13 +747,13 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                 var identityConfigContent = File.ReadAllText(IdentityConfigFilePath);
                 // Rebases the user manager on the generated Digest base class. The matching using
                 // directive is put at the very top of the file.
-                var forContent = identityConfigContent.Replace(": UserManager<ApplicationUser>",
+                var newContent = identityConfigContent.Replace(": UserManager<ApplicationUser>",
                                         ": ApplicationUserManagerBase<ApplicationUser, string>");
-                var important_usingDirective = string.Format("using {0}.{1};{2}", Params.ProjectName,
+                var usingDirective = string.Format("using {0}.{1};{2}", Params.ProjectName,
                                                             DigestAuthenticationString, Environment.NewLine);
 
-                forContent = forContent.Insert(0, important_usingDirective);
-                File.WriteAllText(IdentityConfigFilePath, forContent);
+                newContent = newContent.Insert(0, usingDirective);
+                File.WriteAllText(IdentityConfigFilePath, newContent);
             }
             else
             {
@@ -773,33 +773,33 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                                                   string codePattern)
         {
             var startUpAuthConfig = File.ReadAllText(startupFilePath);
-            var important_usingDirective = string.Format("using {0}.{1};", Params.ProjectName, nameSpaceOfSourceCode);
+            var usingDirective = string.Format("using {0}.{1};", Params.ProjectName, nameSpaceOfSourceCode);
 
             // The generated using is put before the first "using " in the file, so it always comes
             // ahead of the existing directives.
             int usingIndex = startUpAuthConfig.IndexOf("using ", StringComparison.InvariantCultureIgnoreCase);
-            var withGenaretedUsing = startUpAuthConfig.Insert(usingIndex, important_usingDirective + Environment.NewLine);
+            var withGeneratedUsing = startUpAuthConfig.Insert(usingIndex, usingDirective + Environment.NewLine);
 
 
-            var web_app_userManager_CreateMethod_Directive = "using Microsoft.AspNet.Identity.EntityFramework;" +
+            var entityFrameworkUsingDirective = "using Microsoft.AspNet.Identity.EntityFramework;" +
                                                              Environment.NewLine;
-            if (withGenaretedUsing.IndexOf(web_app_userManager_CreateMethod_Directive, StringComparison.InvariantCultureIgnoreCase) == -1)
+            if (withGeneratedUsing.IndexOf(entityFrameworkUsingDirective, StringComparison.InvariantCultureIgnoreCase) == -1)
             {
                 // This inserts at the same index as the generated using, so the Entity Framework
                 // using ends up above it.
-                withGenaretedUsing = withGenaretedUsing.Insert(usingIndex, web_app_userManager_CreateMethod_Directive);
+                withGeneratedUsing = withGeneratedUsing.Insert(usingIndex, entityFrameworkUsingDirective);
             }
 
             bool shouldNewLineBeInserted;
 
             // The auth block is placed ahead of the cookie authentication registration, so it
             // comes first in the startup pipeline.
-            int insertIndex = GetIndexOfInsertion(withGenaretedUsing, "app.UseCookieAuthentication(", out shouldNewLineBeInserted);
+            int insertIndex = GetIndexOfInsertion(withGeneratedUsing, "app.UseCookieAuthentication(", out shouldNewLineBeInserted);
 
             codePattern = shouldNewLineBeInserted ? Environment.NewLine + codePattern : codePattern;
             // Two newlines after the block keep it apart from the code that follows.
-            withGenaretedUsing = withGenaretedUsing.Insert(insertIndex, codePattern + Environment.NewLine + Environment.NewLine);
-            File.WriteAllText(startupFilePath, withGenaretedUsing);
+            withGeneratedUsing = withGeneratedUsing.Insert(insertIndex, codePattern + Environment.NewLine + Environment.NewLine);
+            File.WriteAllText(startupFilePath, withGeneratedUsing);
         }
 
         private int GetIndexOfInsertion(string startUpAuthConfig, string appCookieAuthenticationCode, out bool shouldNewLineBeInserted)
@@ -830,13 +830,12 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
 
                 if (i + 1 <= forSearch.Length)
                 {
-                    //it` s the variable for clarify newLine indexes
-                    var newGrabedCode = forSearch[i + 1];
+                    var nextLine = forSearch[i + 1];
                     // Returns where the line below that first non-comment line starts, so the
                     // block lands after any comment lines that sit right above the call. For
                     // example, with lines "x();", "// cookies" and "app.UseCookieAuthentication(",
                     // the block goes before "// cookies" and gets a leading newline.
-                    return startUpAuthConfig.IndexOf(newGrabedCode, StringComparison.InvariantCultureIgnoreCase);
+                    return startUpAuthConfig.IndexOf(nextLine, StringComparison.InvariantCultureIgnoreCase);
                 }
 
                 break;
@@ -850,17 +849,17 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
         /// <summary>
         /// Collapses all opened projectHierarchyItems.
         /// </summary>
-        private static void CollapseAllOpenedHierarhyItems(Project project)
+        private static void CollapseAllOpenedHierarchyItems(Project project)
         {
             try
             {
                 // UI prompts are suppressed while collapsing and turned back on afterwards, but
                 // only when no exception is thrown.
-                var sulutionExplorerHierarchy = (UIHierarchy) project.DTE.Windows.Item(EnvDTE.Constants.vsext_wk_SProjectWindow).Object;
-                if (sulutionExplorerHierarchy.UIHierarchyItems.Count == 0)
+                var solutionExplorerHierarchy = (UIHierarchy) project.DTE.Windows.Item(EnvDTE.Constants.vsext_wk_SProjectWindow).Object;
+                if (solutionExplorerHierarchy.UIHierarchyItems.Count == 0)
                     return;
                  
-                var solutionRootHierarchyItem = sulutionExplorerHierarchy.UIHierarchyItems.Item(1);
+                var solutionRootHierarchyItem = solutionExplorerHierarchy.UIHierarchyItems.Item(1);
                 solutionRootHierarchyItem.DTE.SuppressUI = true;
                 
                 if (solutionRootHierarchyItem.UIHierarchyItems.Count == 0)
@@ -958,7 +957,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
                 }
 
                 DialogResult res = MessageBox.Show(
-                        GetParentFormOfTheControl(v),
+                        GetParentFormOfTheControl(finalStep),
                         "The following files are marked as read-only, but need to be modified by the wizard:" + Environment.NewLine + sb +
                         "Remove the read-only flag and modify these files?",
                         Forms.WizardForm.FormHeader,

@@ -16,7 +16,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
     {
         readonly DTE dte;
         readonly string solutionName;
-        StepFinal v;
+        StepFinal finalStep;
         /// <summary>
         /// The [..] tokens are replaced in AddNewProject. [PUT-GUID-HERE] becomes the new instance
         /// GUID, which must match the one used in globalSectionPart.
@@ -102,37 +102,37 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
         {
             // The leading "-" marks the message as a rollback step for the final page. BeginInvoke
             // posts to the UI thread without waiting for it.
-            v.BeginInvoke(new Action<string>(v.Forward), "-"+message);
+            finalStep.BeginInvoke(new Action<string>(finalStep.Forward), "-"+message);
         }
 
         private void StepForward(string message)
         {
-            v.BeginInvoke(new Action<string>(v.Forward), message);
+            finalStep.BeginInvoke(new Action<string>(finalStep.Forward), message);
         }
 
         public override bool Generate(object view)
         {
-            TemplateProcessor tp = new TemplateProcessor();
+            TemplateProcessor processor = new TemplateProcessor();
 
-            // A null view means no progress or rollback messages. This also leaves v unset, which
+            // A null view means no progress or rollback messages. This also leaves finalStep unset, which
             // the handlers would dereference.
             if (view != null)
             {
-                v = view as StepFinal;
-                tp.OnMessage += new Action<string>(StepForward);
-                tp.OnRollback += new Action<string>(RollBackStep);
+                finalStep = view as StepFinal;
+                processor.OnMessage += new Action<string>(StepForward);
+                processor.OnRollback += new Action<string>(RollBackStep);
             }
 
             // generation of project files
             try
             {
-                tp.ProcessTemplate(Params);
+                processor.ProcessTemplate(Params);
             }
             catch
             {
                 // Partly generated files are undone before the original exception is rethrown, so
                 // the solution steps never run on a failed template.
-                tp.RollBack();
+                processor.RollBack();
                 throw;
             }
 
@@ -352,9 +352,9 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
             return "FAE04EC0-301F-11D3-BF4B-00C04F79EFBC";
         }
 
-        private string oneFolderHigher(string folder, string solutName)
+        private string oneFolderHigher(string folder, string solutionName)
         {
-            if (!string.IsNullOrEmpty(solutName) )
+            if (!string.IsNullOrEmpty(solutionName) )
             {
                 // folder = path\to\solution\project
                 return Path.GetDirectoryName(folder); // => path\to\solution
@@ -366,21 +366,21 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Generator
         /// If no solution name is given, a trailing run of digits in the project name is reused.
         /// WebDav12 becomes WebDavSolution12.sln; an all-digit name keeps every digit.
         /// </summary>
-        private string GetSolutionFileName(string solutName, string projectName)
+        private string GetSolutionFileName(string solutionName, string projectName)
         {
-            if (!string.IsNullOrEmpty(solutName))
+            if (!string.IsNullOrEmpty(solutionName))
             {
-                return solutName + ".sln";
+                return solutionName + ".sln";
             }
             else if (Char.IsDigit(projectName[projectName.Length - 1]))
             {
-                int a = projectName.Length - 1;
-                for (; a >=0; a--)
+                int startPos = projectName.Length - 1;
+                for (; startPos >=0; startPos--)
                 {
-                    if (!Char.IsDigit(projectName[a]))
+                    if (!Char.IsDigit(projectName[startPos]))
                         break;
                 }
-                return "WebDavSolution" + projectName.Substring(a + 1) + ".sln";
+                return "WebDavSolution" + projectName.Substring(startPos + 1) + ".sln";
             }
 
             return "WebDavSolution.sln";
