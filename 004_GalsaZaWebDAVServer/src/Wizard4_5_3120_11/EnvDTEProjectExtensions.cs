@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
 {
-    static class EnvDTEProjectExensions
+    static class EnvDTEProjectExtensions
     {
         public static List<Guid> GetProjectTypeGuids(this Project proj)
         {
@@ -21,8 +21,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11
             string projectTypeGuidString = "";
 
             // Query Solution services
-            object solution = GetService(proj.DTE, typeof(IVsSolution));
-            IVsSolution ivsSolution = (IVsSolution)solution;
+            IVsSolution ivsSolution = (IVsSolution)GetService(proj.DTE, typeof(IVsSolution));
 
             // Open a solution persistence key
             IVsHierarchy hierarchyItem;

@@ -59,7 +59,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 
         internal static void RunThreadToGetDomains()
         {
-            Thread thrd = new Thread(ThreadJob);
+            Thread thrd = new Thread(GetDomainsJob);
             // Runs above normal priority in the background, so the list is more likely to be ready
             // before the page loads, and the thread does not keep the process alive on exit.
             thrd.Priority = ThreadPriority.AboveNormal;
@@ -67,20 +67,20 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
             thrd.Start();
         }
         
-        private static void ThreadJob()
+        private static void GetDomainsJob()
         {
             DataSingleton.Instance.DomainList = FindAllDomains();
         }
 
         internal static void RunThreadToGetLocalUsers()
         {
-            Thread thrd = new Thread(Thread3Job);
+            Thread thrd = new Thread(GetLocalUsersJob);
             thrd.Priority = ThreadPriority.AboveNormal;
             thrd.IsBackground = true;
             thrd.Start();
         }
 
-        private static void Thread3Job()
+        private static void GetLocalUsersJob()
         {
             DataSingleton.Instance.LocalUsers = GetLocalObjects(ObjectTypes.Users);
         }
@@ -218,21 +218,21 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 
         private static List<string> GetLocalObjects(ObjectTypes type)
         {
-            List<string> countries = new List<string>();
+            List<string> names = new List<string>();
                 try
                 {
                     // Limits the WMI query to accounts whose Domain is this machine's name, so
                     // only local accounts are listed.
                     SelectQuery query = new SelectQuery(String.Concat("Win32_", type == ObjectTypes.Groups ? "Group" : "UserAccount"), String.Concat("Domain='", Environment.MachineName, "'"));
-                    ManagementObjectSearcher objOSDetails = new ManagementObjectSearcher(query);
-                    foreach (ManagementObject os in objOSDetails.Get())
-                        countries.Add(os["Name"].ToString());
+                    ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
+                    foreach (ManagementObject account in searcher.Get())
+                        names.Add(account["Name"].ToString());
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.ToString());
                 }
-            return countries;
+            return names;
         }
 
         private void GenerateUserList(string selected)

@@ -368,9 +368,9 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                 
                 Font font = control.Font;
                 
-                Font f = new Font(font, FontStyle.Bold);
-                Brush b = control.Enabled ? SystemBrushes.FromSystemColor(control.ForeColor) : SystemBrushes.GrayText;
-                float height = 2;
+                Font boldFont = new Font(font, FontStyle.Bold);
+                Brush brush = control.Enabled ? SystemBrushes.FromSystemColor(control.ForeColor) : SystemBrushes.GrayText;
+                float lineTop = 2;
 
                 // Each caption is split at its first '.': the part up to and including the dot is
                 // drawn bold, the rest in the regular font. Every control painted here must have
@@ -382,11 +382,11 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                 // "Basic." and the remainder is ". Sends credentials ".
                 txt = txt.Substring(txt.IndexOf('.'));
                 txt += " ";
-                g.DrawString(boldText, f, b, 18, height);
+                g.DrawString(boldText, boldFont, brush, 18, lineTop);
 
                 // Regular text on the first line starts 3 pixels after the bold part, and later
                 // lines start at the left edge because width is reset to 0.
-                float width = g.MeasureString(boldText, f).Width + 3;
+                float width = g.MeasureString(boldText, boldFont).Width + 3;
                 
                 // Positions of spaces are the only places a line may break.
                 List<int> indexes = new List<int>();
@@ -394,35 +394,35 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                     if (txt[i] == ' ')
                         indexes.Add(i);
 
-                int j = -1;
+                int lastWord = -1;
                 int endOfLineWord = 0;
                 do
                 {
                     // Extends the line one word at a time until it would pass the control's width.
                     // The offset of 18 leaves room for the check glyph.
-                    int firstWord = j + 1;
+                    int firstWord = lastWord + 1;
                     for (int i = firstWord; i < indexes.Count; i++)
                     {
-                        float h = g.MeasureString(txt.Substring(endOfLineWord, indexes[i] - endOfLineWord), font).Width;
-                        if (width + 18 + h > control.Width)
+                        float textWidth = g.MeasureString(txt.Substring(endOfLineWord, indexes[i] - endOfLineWord), font).Width;
+                        if (width + 18 + textWidth > control.Width)
                         {
                             // Steps back to the last word that still fit; a line holds at least
                             // one word.
-                            j = Math.Max(i - 1, firstWord);
+                            lastWord = Math.Max(i - 1, firstWord);
                             break;
                         }
-                        j = i;
+                        lastWord = i;
                     }
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
                     // Starts one character past endOfLineWord to skip the space or leading '.'
                     // that ends the previous segment.
-                    g.DrawString(txt.Substring(endOfLineWord + 1, indexes[j] - endOfLineWord), font, b, width + 18, height);
+                    g.DrawString(txt.Substring(endOfLineWord + 1, indexes[lastWord] - endOfLineWord), font, brush, width + 18, lineTop);
                     width = 0;
-                    endOfLineWord = indexes[j];
-                    height += font.GetHeight();
+                    endOfLineWord = indexes[lastWord];
+                    lineTop += font.GetHeight();
                 }
-                while (j < indexes.Count - 1);
-                f.Dispose();
+                while (lastWord < indexes.Count - 1);
+                boldFont.Dispose();
             }
             catch (Exception e)
             {

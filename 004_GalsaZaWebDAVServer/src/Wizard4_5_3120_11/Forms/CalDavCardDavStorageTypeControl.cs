@@ -117,14 +117,14 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 			try
 			{
 				this.Cursor = Cursors.WaitCursor;
-				string str = @"data source=.\SQLEXPRESS;Integrated Security=SSPI;User Instance=true";
+				string connectionString = @"data source=.\SQLEXPRESS;Integrated Security=SSPI;User Instance=true";
 				if (pParams.VisualStudioVersionNumber >= 11) {
-					str = @"Server=(localdb)\v11.0;Integrated Security=SSPI;";
+					connectionString = @"Server=(localdb)\v11.0;Integrated Security=SSPI;";
 				}
 
-				using (SqlConnection myConn = new SqlConnection(str))
+				using (SqlConnection connection = new SqlConnection(connectionString))
 				{
-					myConn.Open();
+					connection.Open();
 				}
 			}
 			catch (Exception ex) when (ex is SqlException || ex is PlatformNotSupportedException)

@@ -117,7 +117,7 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
 
             startArguments = "\"\\\\" + davUrl.Host;
             if (davUrl.Scheme.ToLower() == "https")
-                startArguments += "@SSL"; ;
+                startArguments += "@SSL";
             startArguments += "@" + davUrl.Port;
             startArguments += (@"\DavWWWRoot\" + davUrl.PathAndQuery.TrimStart('/').Replace('/', '\\')).TrimEnd('\\') + "\\\"";
             lbStartActionNetworkPlace.Text = startArguments;

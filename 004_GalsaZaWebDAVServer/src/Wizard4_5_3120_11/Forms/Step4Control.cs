@@ -232,28 +232,28 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
             for (int i = 0; i < text.Length; i++)
                 if (text[i] == ' ') spaceLocations.Add(i);
 
-            int i1 = -1;
+            int lastWord = -1;
             int prevPos = 0;
             do
             {
                 // Takes as many words as fit, and at least the first candidate.
-                int firstWord = i1 + 1;
+                int firstWord = lastWord + 1;
                 for (int i = firstWord; i < spaceLocations.Count; i++)
                 {
                     float delta = g.MeasureString(text.Substring(prevPos, spaceLocations[i] - prevPos), normalFont).Width;
                     if (firstWidth + 18 + delta > control.Width)
                     {
-                        i1 = Math.Max(i - 1, firstWord);
+                        lastWord = Math.Max(i - 1, firstWord);
                         break;
                     }
-                    i1 = i;                    
+                    lastWord = i;                    
                 }
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
-                g.DrawString(text.Substring(prevPos + 1, spaceLocations[i1] - prevPos), normalFont, brush, firstWidth + 18, lineTop);
+                g.DrawString(text.Substring(prevPos + 1, spaceLocations[lastWord] - prevPos), normalFont, brush, firstWidth + 18, lineTop);
                 firstWidth = 0;
-                prevPos = spaceLocations[i1];
+                prevPos = spaceLocations[lastWord];
                 lineTop += normalFont.GetHeight();
-            } while (i1 < spaceLocations.Count - 1);
+            } while (lastWord < spaceLocations.Count - 1);
             boldFont.Dispose();
         }
 

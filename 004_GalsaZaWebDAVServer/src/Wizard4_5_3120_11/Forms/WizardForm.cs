@@ -377,17 +377,17 @@ namespace GalsaZa.WebDAV.Server.Wizard4_5_3120_11.Forms
                         // Generation runs on a worker thread while this loop keeps the form
                         // responsive. Application.DoEvents lets button clicks be processed here,
                         // which is why the buttons are disabled first.
-                        Task<bool> a = Task<bool>.Factory.StartNew(
+                        Task<bool> generation = Task<bool>.Factory.StartNew(
                             () => this.Generator.Generate(view)
                         ); 
-                        while (!(a.IsCompleted || a.IsCanceled || a.IsFaulted))
+                        while (!(generation.IsCompleted || generation.IsCanceled || generation.IsFaulted))
                         {
                             System.Threading.Thread.Sleep(100);
                             Application.DoEvents();
                         }
                         // Result rethrows a generator exception wrapped in AggregateException,
                         // which reaches the catch below.
-                        result = a.Result;
+                        result = generation.Result;
                     }
                     catch (Exception ex)
                     {
