@@ -81,18 +81,18 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
         /// </summary>
         void DrawFirstBold(Graphics g, Control control)
         {
-            Font nfont = control.Font;
-            Font bfont = new Font(nfont, FontStyle.Bold);
-            Brush b = control.Enabled ? SystemBrushes.FromSystemColor(control.ForeColor) : SystemBrushes.GrayText;
-            float gap = 2;
+            Font normalFont = control.Font;
+            Font boldFont = new Font(normalFont, FontStyle.Bold);
+            Brush brush = control.Enabled ? SystemBrushes.FromSystemColor(control.ForeColor) : SystemBrushes.GrayText;
+            float lineTop = 2;
             string text = rbTexts[control.Name];
             string bold = text.Substring(0, text.IndexOf('.') + 1);
             // The remainder starts at the '.' itself. Drawing begins at endOfString + 1, which
             // skips that character on the first line and the separating space on later lines.
             text = text.Substring(text.IndexOf('.'));
             text += ' ';
-            g.DrawString(bold, bfont, b, 18, gap);
-            float offset = g.MeasureString(bold, bfont).Width + 3;
+            g.DrawString(bold, boldFont, brush, 18, lineTop);
+            float offset = g.MeasureString(bold, boldFont).Width + 3;
             List<int> posOfSpace = new List<int>();
 
             for (int i = 0; i < text.Length; i++)
@@ -104,7 +104,7 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                 int firstWord = lastWord + 1;
                 for (int i = firstWord; i < posOfSpace.Count; i++)
                 {
-                    float width = g.MeasureString(text.Substring(endOfString, posOfSpace[i] - endOfString), nfont).Width;
+                    float width = g.MeasureString(text.Substring(endOfString, posOfSpace[i] - endOfString), normalFont).Width;
                     // The 18 px left margin leaves room for the radio glyph. The first line also
                     // starts after the bold part, and offset is reset to 0 for the following
                     // lines.
@@ -119,13 +119,13 @@ namespace GalsaZa.WebDAV.Server.NetCoreWizard5_1_3321_15NetCoreWizard.Forms
                 }
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
                 g.DrawString(text.Substring(endOfString + 1, posOfSpace[lastWord] - endOfString), 
-                    nfont, b, offset + 18, gap);
+                    normalFont, brush, offset + 18, lineTop);
                 offset = 0;
                 endOfString = posOfSpace[lastWord];
                 // Each wrapped line moves down one font line height, starting 2 px from the top.
-                gap += nfont.GetHeight();
+                lineTop += normalFont.GetHeight();
             } while (lastWord < posOfSpace.Count - 1);
-            bfont.Dispose();
+            boldFont.Dispose();
         }
 
         void Anonymous_Paint(object sender, PaintEventArgs e)
