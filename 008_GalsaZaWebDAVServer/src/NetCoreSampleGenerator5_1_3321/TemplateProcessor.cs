@@ -76,9 +76,10 @@ namespace GalsaZa.WebDAV.Server.NetCoreSampleGenerator5_1_3321
                 {
                     // File.Copy without overwrite throws if the output already holds this file,
                     // which aborts generation.
-                    string projectFile = Path.Combine(processingParams.OutputDir, processingParams.ProjectName + ".csproj");
+                    string projectFileName = processingParams.ProjectName + ".csproj";
+                    string projectFile = Path.Combine(processingParams.OutputDir, projectFileName);
                     File.Copy(file, projectFile);
-                    FilesGenerated.Add(processingParams.ProjectName + ".csproj", projectFile);
+                    FilesGenerated.Add(projectFileName, projectFile);
                     continue;
                 }
 
